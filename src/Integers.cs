@@ -8,6 +8,8 @@ public struct Integers {
 
 
 	public const int ASSETBUNDLE_VERSION = 2; 
+	public const int ZERO = 0;
+	public const int ONE = 1;
 	public const int DAY = 0;
 	public const int NIGHT = 1;
 	public const int DAY_MAX = 15;

@@ -1,0 +1,39 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Host
+{
+	/// <summary>The hand-written part of each scene (scenes.md), keyed by scene name.</summary>
+	internal static partial class Scenes
+	{
+		internal static readonly Dictionary<string, Spec> Table = new Dictionary<string, Spec>() {
+			{ "Base", BaseScene() },
+			{ "Main", MainScene() },
+		};
+
+		static Spec BaseScene()
+		{
+			return new Spec()
+				.Length("mGoldPopup/mButtons", 3).Length("mGoldPopup/mLabelGolds", 3)
+				.Add<UIButton>("mGoldPopup/mButtons/0", "mGoldPopup/mButtons/1", "mGoldPopup/mButtons/2", "mIntro")
+				.Add<UISprite>("mFadeInOut")
+				.Do(root => {
+					UIInput input = SceneBuilder.At(root, "mInputName").GetComponent<UIInput>();
+					input.label = new GameObject("label").AddComponent<UILabel>();
+					input.label.transform.parent = input.transform;
+				})
+				.Attach<GoldBox>("mTodayCheckPopup/mGoldBoxPrefab")
+				.Prefab("mTodayCheckPopup/mGoldBoxPrefab")
+				.Move("mNameInputBg", "mNameInput")
+				.Move("mInputName", "mNameInput/mNameInputBg")
+				.Inactive("mNameInput", "mFadeInOut", "loading", "mGoldPopup", "mPopupBoxOkCancel", "mPopupBoxOk", "heroMentLayout", "mTodayCheckPopup");
+		}
+
+		static Spec MainScene()
+		{
+			return new Spec()
+				.Length("mGoldEvent/mSpriteEnable", 5).Length("mGoldEvent/mButtons", 5)
+				.Inactive("mGoldEvent", "mSetting", "mCoupon", "mBonus");
+		}
+	}
+}
