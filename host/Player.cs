@@ -44,8 +44,8 @@ namespace Host
 
 		internal bool Load(string sceneName)
 		{
-			Spec spec;
-			if (!Scenes.Table.TryGetValue(sceneName, out spec)) {
+			Spec spec = Scenes.Get(sceneName);
+			if (spec == null) {
 				return false;
 			}
 			SceneBuilder.Build(sceneName, spec);
@@ -61,18 +61,20 @@ namespace Host
 				foreach (Type type in assemblies.SelectMany(a => a.GetTypes()).Where(t => !t.ContainsGenericParameters && t != typeof(World))) {
 					System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(type.TypeHandle);
 					foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-						if (!f.IsLiteral && !f.IsInitOnly) {
-							sStatics[f] = f.GetValue(null);
+						object value = f.IsLiteral ? null : f.GetValue(null);
+						if (!f.IsLiteral && (!f.IsInitOnly || Empty(value))) {
+							sStatics[f] = value;
 						}
 					}
 				}
 			}
 			foreach (KeyValuePair<FieldInfo, object> pair in sStatics) {
 				object value = pair.Value;
-				if (value is ICollection && ((ICollection)value).Count == 0) {
-					value = Activator.CreateInstance(value.GetType());
+				if (pair.Key.IsInitOnly) {
+					value.GetType().GetMethod("Clear").Invoke(value, null);
+				} else {
+					pair.Key.SetValue(null, Empty(value) ? Activator.CreateInstance(value.GetType()) : value);
 				}
-				pair.Key.SetValue(null, value);
 			}
 			foreach (Type type in typeof(Scene).Assembly.GetTypes()) {
 				for (Type b = type.BaseType; b != null; b = b.BaseType) {
@@ -81,6 +83,13 @@ namespace Host
 					}
 				}
 			}
+		}
+
+		/// <summary>A collection that starts empty and can be emptied again.</summary>
+		static bool Empty(object value)
+		{
+			PropertyInfo count = value == null ? null : value.GetType().GetProperty("Count");
+			return count != null && value.GetType().GetMethod("Clear", System.Type.EmptyTypes) != null && (int)count.GetValue(value) == 0;
 		}
 
 		internal void Frames(int count)
@@ -249,8 +258,9 @@ namespace Host
 						World.Print("popup " + PathOf(go));
 					} else if (c is UILabel && ((UILabel)c).text.Length > 0) {
 						World.Print(PathOf(go) + ": " + ((UILabel)c).text.Replace("\n", "\\n"));
-					} else if (c is UIButton && ((UIButton)c).normalSprite != null) {
-						World.Print("button " + PathOf(go) + ": " + ((UIButton)c).normalSprite + (((UIButton)c).enabled && ((UIButton)c).isEnabled ? "" : " (off)"));
+					} else if (c is UIButton) {
+						UIButton button = (UIButton)c;
+						World.Print("button " + PathOf(go) + (button.normalSprite == null ? "" : ": " + button.normalSprite) + (button.enabled && button.isEnabled ? "" : " (off)"));
 					}
 				}
 			}

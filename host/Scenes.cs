@@ -1,15 +1,19 @@
-using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 
 namespace Host
 {
-	/// <summary>The hand-written part of each scene (scenes.md), keyed by scene name.</summary>
+	/// <summary>
+	/// The hand-written part of each scene (scenes.md): a method NameScene() a scene, in the
+	/// files Scenes*.cs, asked for by name when the game loads that scene.
+	/// </summary>
 	internal static partial class Scenes
 	{
-		internal static readonly Dictionary<string, Spec> Table = new Dictionary<string, Spec>() {
-			{ "Base", BaseScene() },
-			{ "Main", MainScene() },
-		};
+		internal static Spec Get(string sceneName)
+		{
+			MethodInfo method = typeof(Scenes).GetMethod(sceneName + "Scene", BindingFlags.Static | BindingFlags.NonPublic);
+			return method == null ? null : (Spec)method.Invoke(null, null);
+		}
 
 		static Spec BaseScene()
 		{

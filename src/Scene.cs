@@ -74,6 +74,6 @@ public class Scene : MonoBehaviour
 
 	public virtual void onEndScene()
 	{
-		Singleton<SceneManager>.Instance.popScene(null);
+		Singleton<SceneManager>.Instance.action(SceneManager.ACTION_BACKKEY);
 	}
 }

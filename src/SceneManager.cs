@@ -60,7 +60,7 @@ public class SceneManager : Singleton<SceneManager> {
 	private void Update() {
 		// The back key is ignored while a transition is running or when no scene is on the stack.
 		if (Input.GetKeyDown(KeyCode.Escape) && !mIsLoading == true && mSceneManager.Count > 0) {
-			mNextAction = ACTION_BACKKEY;
+			lastScene().onBackPressed();
 		}
 
 		if (mNextAction != ACTION_NONE && !mIsLoading) {
@@ -88,28 +88,25 @@ public class SceneManager : Singleton<SceneManager> {
 				}
 				// The first pop drops the current scene's name. The second pop takes the previous
 				// name, which pushSceneForCoroutine must find in mSceneTemp.
-				mSceneManager.Pop();
-				yield return StartCoroutine(pushSceneForCoroutine(null, mSceneManager.Pop(), TYPE_ACTIVE));
+				yield return StartCoroutine(pushSceneForCoroutine(GameObject.Find(mSceneManager.Pop()), mSceneManager.Pop(), TYPE_ACTIVE));
 				break;
 				
 			case ACTION_PUSH:
-				yield return StartCoroutine(pushSceneForCoroutine(GameObject.Find(mSceneManager.Peek()), mNextSceneName, TYPE_INACTIVE, mNextData));
+				yield return StartCoroutine(pushSceneForCoroutine(mSceneManager.Count > 0 ? GameObject.Find(mSceneManager.Peek()) : null, mNextSceneName, TYPE_INACTIVE, mNextData));
 				break;
 				
 			case ACTION_PUSHFORADD:
 				// This coroutine is not awaited, so the finally block clears mIsLoading while the
 				// additive load is still running.
-				StartCoroutine(pushSceneForCoroutine(GameObject.Find(mSceneManager.Peek()), mNextSceneName, TYPE_INACTIVE, mNextData));
+				StartCoroutine(pushSceneForCoroutine(mSceneManager.Count > 0 ? GameObject.Find(mSceneManager.Peek()) : null, mNextSceneName, TYPE_INACTIVE, mNextData));
 				break;
 				
 			case ACTION_REPLACE:
-				Destroy(GameObject.Find(mSceneManager.Pop()));
-				yield return StartCoroutine(pushSceneForCoroutine(null, mNextSceneName, TYPE_ACTIVE, mNextData));
+				yield return StartCoroutine(pushSceneForCoroutine(GameObject.Find(mSceneManager.Pop()), mNextSceneName, TYPE_DESTROY, mNextData));
 				break;
 				
 			case ACTION_POP:
-				mSceneManager.Pop();
-				yield return StartCoroutine(pushSceneForCoroutine(null, mSceneManager.Pop(), TYPE_ACTIVE, mNextData));
+				yield return StartCoroutine(pushSceneForCoroutine(GameObject.Find(mSceneManager.Pop()), mSceneManager.Pop(), TYPE_ACTIVE, mNextData));
 				break;
 				
 			case ACTION_POPFORNAME:
@@ -178,6 +175,7 @@ public class SceneManager : Singleton<SceneManager> {
 		case TYPE_INACTIVE:
 			if(gameObject != null) {
 				gameObject.SetActive(false);
+				mSceneTemp[gameObject.name] = gameObject;
 			}
 			break;
 		default:
@@ -210,6 +208,7 @@ public class SceneManager : Singleton<SceneManager> {
 			}
 			break;
 		}
+		mSceneManager.Push(sceneName);
 		
 		// Data is handed over only after the load finishes, because the scene's root object does
 		// not exist before then.
