@@ -58,7 +58,7 @@ namespace Host
 			Assembly[] assemblies = { typeof(Scene).Assembly, typeof(World).Assembly };
 			if (sStatics == null) {
 				sStatics = new Dictionary<FieldInfo, object>();
-				foreach (Type type in assemblies.SelectMany(a => a.GetTypes()).Where(t => !t.ContainsGenericParameters && t != typeof(World))) {
+				foreach (Type type in assemblies.SelectMany(a => a.GetTypes()).Where(t => !t.ContainsGenericParameters && t != typeof(World) && t != typeof(Application) && t != typeof(UnityEngine.Random))) {
 					System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(type.TypeHandle);
 					foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
 						object value = f.IsLiteral ? null : f.GetValue(null);
@@ -103,7 +103,8 @@ namespace Host
 		internal void Settle()
 		{
 			Frames(2);
-			for (double end = World.time + SETTLE_LIMIT; World.Busy() && World.time < end;) {
+			// Two quiet frames: what a finished coroutine asked for (a scene change) starts in the next Update.
+			for (double end = World.time + SETTLE_LIMIT, quiet = 0; quiet < 2 && World.time < end; quiet = World.Busy() ? 0 : quiet + 1) {
 				World.Frame();
 			}
 		}
@@ -112,7 +113,11 @@ namespace Host
 		{
 			string[] names = path.Split('/');
 			GameObject root = World.mRoots.LastOrDefault(g => g.name == names[0]);
-			return root == null ? null : SceneBuilder.At(root, string.Join("/", names.Skip(1)));
+			try {
+				return root == null ? null : SceneBuilder.At(root, string.Join("/", names.Skip(1)));
+			} catch (ArgumentException) {
+				return null;
+			}
 		}
 
 		internal static string PathOf(GameObject go)
@@ -254,7 +259,9 @@ namespace Host
 			World.Print("music: " + (AudioController.GetCurrentMusic() == null ? "-" : AudioController.sMusic.mID));
 			foreach (GameObject go in World.ActiveObjects()) {
 				foreach (Component c in go.mComponents) {
-					if (c is Layer) {
+					if (c is UIInput) {
+						World.Print("input " + PathOf(go) + ": " + ((UIInput)c).label.text);
+					} else if (c is Layer) {
 						World.Print("popup " + PathOf(go));
 					} else if (c is UILabel && ((UILabel)c).text.Length > 0) {
 						World.Print(PathOf(go) + ": " + ((UILabel)c).text.Replace("\n", "\\n"));

@@ -22,7 +22,7 @@ namespace Host
 				})
 				.Prefab("mPrefebDreamMessage")
 				.Add<AnimationEvents>("mEndingAnimation")
-				.Move("mChoiceSprites", "mChoiceBg").Move("mLabelChoice", "mChoiceBg")
+				.Move("mLabelDay", "mLabelDayBg").Move("mChoiceSprites", "mChoiceBg").Move("mLabelChoice", "mChoiceBg")
 				.Move("mSpriteIllust", "mIllustBg").Move("mBtnKas", "mIllustBg")
 				.Inactive("mChoiceBg", "mIllustBg", "mIllustBg/mBtnKas", "mPannelDream", "mFrontAnimation", "mEndingAnimation", "mLayoutEndingChoice", "mLayoutEndingStar", "mLayoutPotionBuy", "mQuestEndTextBox", "mLayoutEndingChoice/btnSoloEnding")
 				.Inactive("mLayoutEndingChoice/buttonLocks/0", "mLayoutEndingChoice/buttonLocks/1", "mLayoutEndingChoice/buttonLocks/2", "mLayoutEndingChoice/particles/0", "mLayoutEndingChoice/particles/1", "mLayoutEndingChoice/particles/2");
