@@ -618,7 +618,12 @@ public class Talk : Scene {
 			onNext();
 			break;
 		case 15:
-			nightDateLayout(mTalkDatas[mTalkIndex]);
+			// A paid offer is passed over, so the night story plays.
+			if(SingletonTemplete<UserInfoManager>.Instance.isBuyNightDate(mTalkObject.heroinIndex, SingletonTemplete<UserInfoManager>.Instance.getHeroinNightProcess(mTalkObject.heroinIndex))) {
+				onNextCallback();
+			} else {
+				nightDateLayout(mTalkDatas[mTalkIndex]);
+			}
 			break;
 		case 20:
 			mFrontAnimation.gameObject.SetActive(true);

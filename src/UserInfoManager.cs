@@ -264,8 +264,7 @@ public class UserInfoManager : SingletonTemplete<UserInfoManager> {
 	}
 
 	public bool isBuyNightDate(int heroinIndex, int dayIndex) {
-		// Always returns true. The stored flag is never read.
-		return true;
+		return ES2LoadForBool(encryptKey(Strings.USERINFO_BUY_NIGHT_DATE + heroinIndex + "_" + dayIndex), false);
 	}
 
 	public void setIsBuyNightDate(int heroinIndex, int dayIndex, bool flag) {
