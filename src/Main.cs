@@ -12,10 +12,10 @@ public class Main : Scene {
 	private string		mMessage;
 	
 	/// <summary>
-	/// A message left by the previous scene is shown one second after arrival; SceneData is then
-	/// cleared for every scene.
+	/// A message left by the previous scene is shown one second after arrival, also when the menu
+	/// comes back from the stack; SceneData is then cleared for every scene.
 	/// </summary>
-	private void Start() {
+	private void checkMessage() {
 		object obj = SingletonTemplete<SceneData>.Instance.getValue("message");
 		if (obj != null) {
 			mMessage = (string)obj;
@@ -38,6 +38,7 @@ public class Main : Scene {
 		Base.RefreshNotification	+= new Base.Notification(this.updateGold);
 		
 		updateGold();
+		checkMessage();
 	}
 	
 	private void OnDisable() {
