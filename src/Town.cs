@@ -23,6 +23,13 @@ public class Town : Scene
 
 	public PopupDownloadAssetBundle mPopupDownload;
 
+	// Shown again after a talk or another scene, the saved day and time may have moved on.
+	void OnEnable ()
+	{
+		mTownIndex = SingletonTemplete<UserInfoManager>.Instance.getPlayTown ();
+		updateUI ();
+	}
+
 	void Start()
 	{
 		// The town index must be set before updateUI, because every per-town table lookup below
