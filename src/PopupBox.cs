@@ -34,23 +34,25 @@ public class PopupBox : Layer
 	public void onPoppupOutEndOK()
 	{
 		gameObject.SetActive(false);
-		if (delegateOK != null) {
-			delegateOK();
-		}
-		
+		// Cleared before the call, which may open this box again with new delegates.
+		onPopupBoxOK callback = delegateOK;
 		delegateOK = null;
 		delegateCancel = null;
+		if (callback != null) {
+			callback();
+		}
 	}
 	
 	public void onPoppupOutEndCancel()
 	{
 		gameObject.SetActive(false);
-		if (delegateCancel != null) {
-			delegateCancel();
-		}
-		
+		// Cleared before the call, which may open this box again with new delegates.
+		onPopupBoxCancel callback = delegateCancel;
 		delegateOK = null;
 		delegateCancel = null;
+		if (callback != null) {
+			callback();
+		}
 	}
 	
 	public void popupAnimation(string text)
