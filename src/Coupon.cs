@@ -85,6 +85,7 @@ public class Coupon : Layer
 	public void onPoppupOutEnd()
 	{
 		if(isSuccess) {
+			isSuccess = false;
 			GetComponentInParent<Main>().SendMessage ("onBonus");			
 		}
 		gameObject.SetActive(false);

@@ -89,6 +89,8 @@ public class IllustEnding : EventManager {
 	}
 
 	private void onDownLoadComplete() {
+		// Cleared, so a later illustration download does not replay the ending.
+		SingletonTemplete<AssetBundleManager>.Instance.downloadComplete 		= null;
 		TalkObject talkObject	= new TalkObject();
 		talkObject.talkType 	= 5;
 		// Ending files are numbered from 1, so index 0 loads ending_final1.

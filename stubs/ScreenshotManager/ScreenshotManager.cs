@@ -1,5 +1,5 @@
 // Stand-in for ScreenshotManager (saves a screen capture to the device's gallery): writes a blank
-// picture into the save folder.
+// (one white pixel) picture into the save folder.
 using System.IO;
 using UnityEngine;
 
@@ -11,7 +11,7 @@ public static class ScreenshotManager
 	{
 		string dir = Path.Combine(Application.persistentDataPath, albumName);
 		Directory.CreateDirectory(dir);
-		File.WriteAllBytes(Path.Combine(dir, fileName), new byte[0]);
+		File.WriteAllBytes(Path.Combine(dir, fileName), System.Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAIAAACQd1PeAAAADElEQVR4nGP4//8/AAX+Av4N70a4AAAAAElFTkSuQmCC"));
 		World.Print("[screenshot] " + Path.Combine(albumName, fileName));
 	}
 }

@@ -1,13 +1,17 @@
 // Plain stand-in for the coupon server (coupon.example, reached only through WWW): issues user ids;
-// each coupon of the list (setting STANDIN_COUPONS) can be used once per user.
+// each coupon of the list (setting STANDIN_COUPONS) can be used once per user, remembered across
+// restarts in a file of the save folder.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using UnityEngine;
 
 internal static class CouponServer
 {
-	static readonly HashSet<string> sUsed = new HashSet<string>();
 	static int sUsers;
+
+	static string UsedPath { get { return Path.Combine(Application.persistentDataPath, "coupon-server.txt"); } }
 
 	/// <summary>The valid coupon codes (setting STANDIN_COUPONS=CODE1,CODE2).</summary>
 	internal static List<string> Coupons = (Environment.GetEnvironmentVariable("STANDIN_COUPONS") ?? string.Empty).Split(',').Select(c => c.Trim()).Where(c => c.Length > 0).ToList();
@@ -25,7 +29,7 @@ internal static class CouponServer
 			return Check(user, coupon) ?? Reply("Y", "쿠폰을 사용합니다.");
 		case "becomeCoupon/couponUs/excuteUseCouponConf.ctv":
 			if (Coupons.Contains(coupon)) {
-				sUsed.Add(user + "/" + coupon);
+				File.AppendAllText(UsedPath, user + "/" + coupon + "\n");
 			}
 			return Reply("Y", "쿠폰이 사용되었습니다.");
 		}
@@ -38,7 +42,7 @@ internal static class CouponServer
 		if (!Coupons.Contains(coupon)) {
 			return Reply("NEC", "존재하지 않는 쿠폰 번호입니다.");
 		}
-		if (sUsed.Contains(user + "/" + coupon)) {
+		if (File.Exists(UsedPath) && File.ReadAllLines(UsedPath).Contains(user + "/" + coupon)) {
 			return Reply("AUC", "이미 사용한 쿠폰입니다.");
 		}
 		return null;
