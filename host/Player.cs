@@ -163,6 +163,7 @@ namespace Host
 				case "gui":
 					GUILayout.sPress = line.Trim().Substring(4);
 					World.Broadcast("OnGUI", null, false);
+					GUILayout.sPress = null;
 					break;
 				case "quit":
 					World.Broadcast("OnApplicationQuit", null, false);
@@ -236,6 +237,10 @@ namespace Host
 		void Type(string path, string text)
 		{
 			GameObject go = Need(path);
+			if (!go.activeInHierarchy) {
+				World.Print("[host] " + path + " is not on screen");
+				return;
+			}
 			UIInput input = go.GetComponent<UIInput>();
 			UILabel label = input != null ? input.label : go.GetComponentInChildren<UILabel>();
 			label.text = text;

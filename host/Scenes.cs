@@ -26,6 +26,11 @@ namespace Host
 					input.label = new GameObject("label").AddComponent<UILabel>();
 					input.label.transform.parent = input.transform;
 				})
+				.Do(root => {
+					new GameObject("GoogleIABEventListener").transform.parent = root.transform;
+					new GameObject("BecomeVideoAds").transform.parent = root.transform;
+				})
+				.Add<GoogleIABEventListener>("GoogleIABEventListener").Add<BecomeVideoAds>("BecomeVideoAds")
 				.Attach<GoldBox>("mTodayCheckPopup/mGoldBoxPrefab")
 				.Prefab("mTodayCheckPopup/mGoldBoxPrefab")
 				.Move("mNameInputBg", "mNameInput")
@@ -33,10 +38,32 @@ namespace Host
 				.Inactive("mNameInput", "mFadeInOut", "loading", "mGoldPopup", "mPopupBoxOkCancel", "mPopupBoxOk", "heroMentLayout", "mTodayCheckPopup");
 		}
 
+		/// <summary>The plugin's example screen alone, with a viewport camera between two corner anchors.</summary>
+		static Spec FenrivikExampleScene()
+		{
+			return new Spec()
+				.Do(root => {
+					foreach (string name in new[] { "GoogleIABEventListener", "mViewport", "topLeft", "bottomRight" }) {
+						new GameObject(name).transform.parent = root.transform;
+					}
+					UIViewport viewport = SceneBuilder.At(root, "mViewport").AddComponent<UIViewport>();
+					viewport.topLeft = SceneBuilder.At(root, "topLeft").transform;
+					viewport.bottomRight = SceneBuilder.At(root, "bottomRight").transform;
+					viewport.topLeft.localPosition = new Vector3(-288f, 320f, 0f);
+				})
+				.Add<GoogleIABEventListener>("GoogleIABEventListener");
+		}
+
 		static Spec MainScene()
 		{
 			return new Spec()
 				.Length("mGoldEvent/mSpriteEnable", 5).Length("mGoldEvent/mButtons", 5)
+				.Do(root => {
+					foreach (GoldButton button in root.GetComponent<Main>().mGoldEvent.mButtons) {
+						Object.Destroy(button.mBtnGold.gameObject);
+						button.mBtnGold = button.gameObject.AddComponent<UIButton>();
+					}
+				})
 				.Inactive("mGoldEvent", "mSetting", "mCoupon", "mBonus");
 		}
 	}

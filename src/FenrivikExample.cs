@@ -77,6 +77,7 @@ public class FenrivikExample : MonoBehaviour {
         GoogleIABManager.consumePurchaseSucceededEvent += consumeSucceededEvent;
 
         FenrivikPlugin.EventGetTNKPoint += HandleGetTnkPointsSucceeded;
+        FenrivikPlugin.EventGetTapjoyPoint += HandleGetTapPointsSucceeded;
         FenrivikPlugin.EventOnKaKaoStoryLink += HandleOnKaKaoStoryLink;
 		FenrivikPlugin.EventOnKaKaoLink += HandleOnKaKaoLink;
 		FenrivikPlugin.EventOnKaKaoLinkImg += HandleOnKaKaoLinkImg;
@@ -95,6 +96,7 @@ public class FenrivikExample : MonoBehaviour {
         GoogleIABManager.consumePurchaseSucceededEvent -= consumeSucceededEvent;
 
         FenrivikPlugin.EventGetTNKPoint -= HandleGetTnkPointsSucceeded;
+        FenrivikPlugin.EventGetTapjoyPoint -= HandleGetTapPointsSucceeded;
         FenrivikPlugin.EventOnKaKaoStoryLink -= HandleOnKaKaoStoryLink;
 		FenrivikPlugin.EventOnKaKaoLink -= HandleOnKaKaoLink;
 		FenrivikPlugin.EventOnKaKaoLinkImg -= HandleOnKaKaoLinkImg;
