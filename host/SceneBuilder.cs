@@ -31,6 +31,15 @@ namespace Host
 
 		internal Spec Add<T>(params string[] paths) where T : Component { return Do(root => Array.ForEach(paths, p => SceneBuilder.At(root, p).AddComponent<T>())); }
 
+		/// <summary>New, empty objects at these paths: objects that no field names, found by lookup.</summary>
+		internal Spec Child(params string[] paths)
+		{
+			return Do(root => Array.ForEach(paths, p => {
+				int slash = p.LastIndexOf('/');
+				SceneBuilder.Child(SceneBuilder.At(root, slash < 0 ? "" : p.Substring(0, slash)), p.Substring(slash + 1));
+			}));
+		}
+
 		/// <summary>A game component on an object that no field types, with its own fields filled.</summary>
 		internal Spec Attach<T>(string path) where T : Component { return Do(root => SceneBuilder.Attach(SceneBuilder.At(root, path), typeof(T), path, this)); }
 
@@ -128,7 +137,7 @@ namespace Host
 			return component;
 		}
 
-		static GameObject Child(GameObject parent, string name)
+		internal static GameObject Child(GameObject parent, string name)
 		{
 			GameObject go = new GameObject(name);
 			go.transform.parent = parent.transform;

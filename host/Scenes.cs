@@ -21,16 +21,9 @@ namespace Host
 				.Length("mGoldPopup/mButtons", 3).Length("mGoldPopup/mLabelGolds", 3)
 				.Add<UIButton>("mGoldPopup/mButtons/0", "mGoldPopup/mButtons/1", "mGoldPopup/mButtons/2", "mIntro")
 				.Add<UISprite>("mFadeInOut")
-				.Do(root => {
-					UIInput input = SceneBuilder.At(root, "mInputName").GetComponent<UIInput>();
-					input.label = new GameObject("label").AddComponent<UILabel>();
-					input.label.transform.parent = input.transform;
-				})
-				.Do(root => {
-					new GameObject("GoogleIABEventListener").transform.parent = root.transform;
-					new GameObject("BecomeVideoAds").transform.parent = root.transform;
-				})
-				.Add<GoogleIABEventListener>("GoogleIABEventListener").Add<BecomeVideoAds>("BecomeVideoAds")
+				.Child("mInputName/label").Add<UILabel>("mInputName/label")
+				.Do(root => SceneBuilder.At(root, "mInputName").GetComponent<UIInput>().label = SceneBuilder.At(root, "mInputName/label").GetComponent<UILabel>())
+				.Child("GoogleIABEventListener", "BecomeVideoAds").Add<GoogleIABEventListener>("GoogleIABEventListener").Add<BecomeVideoAds>("BecomeVideoAds")
 				.Attach<GoldBox>("mTodayCheckPopup/mGoldBoxPrefab")
 				.Prefab("mTodayCheckPopup/mGoldBoxPrefab")
 				.Move("mNameInputBg", "mNameInput")
@@ -42,10 +35,8 @@ namespace Host
 		static Spec FenrivikExampleScene()
 		{
 			return new Spec()
+				.Child("GoogleIABEventListener", "mViewport", "topLeft", "bottomRight")
 				.Do(root => {
-					foreach (string name in new[] { "GoogleIABEventListener", "mViewport", "topLeft", "bottomRight" }) {
-						new GameObject(name).transform.parent = root.transform;
-					}
 					UIViewport viewport = SceneBuilder.At(root, "mViewport").AddComponent<UIViewport>();
 					viewport.topLeft = SceneBuilder.At(root, "topLeft").transform;
 					viewport.bottomRight = SceneBuilder.At(root, "bottomRight").transform;

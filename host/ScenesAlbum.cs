@@ -6,7 +6,7 @@ namespace Host
 	{
 		static Spec IllustEndingScene()
 		{
-			return WithTopBar(new Spec())
+			return WithBars(new Spec(), false)
 				.Length("object_Illust_Button", Strings.IMAGES_ILLUST.Length).Length("object_Ending_Button", 4)
 				.Add<UIButton>("btn_illust", "btn_ending", "Illust_Object")
 				.Do(root => {

@@ -16,7 +16,7 @@ namespace Host
 			for (int i = 0; i < FIELD_MONSTERS.Length; i++) {
 				string name = FIELD_MONSTERS[i];
 				float x = (i - 1) * 300f;
-				spec.Do(root => new GameObject(name).transform.parent = root.transform).Attach<FieldMonster>(name)
+				spec.Child(name).Attach<FieldMonster>(name)
 					.Add<SkeletonAnimation>(name + "/mSpineObject").Add<MeshRenderer>(name + "/mSpineObject").Add<BoxCollider2D>(name + "/mMonsterObject")
 					.Add<TweenAlpha>(name + "/mGoldAnim").Add<TweenPosition>(name + "/mGoldAnim")
 					.Move(name + "/mSpineObject", name + "/mMonsterObject").Move(name + "/mProgressHp", name + "/mMonsterObject").Move(name + "/mLabelHp", name + "/mMonsterObject")
@@ -24,12 +24,12 @@ namespace Host
 					.Inactive(name + "/mGoldAnim", name + "/mSpriteCircleBack", name + "/mSpriteCircleFront")
 					.Do(root => SceneBuilder.At(root, name).transform.localPosition = new Vector3(x, 0f));
 			}
-			return WithSwordEffect(WithTopBar(spec)).Inactive("mPopupEquipUpgrade", "mPopupFieldItem");
+			return WithSwordEffect(WithBars(spec, false)).Inactive("mPopupEquipUpgrade", "mPopupFieldItem");
 		}
 
 		static Spec DungeonScene()
 		{
-			return WithSwordEffect(WithTopBar(new Spec()))
+			return WithSwordEffect(WithBars(new Spec(), false))
 				.Length("mParticles", 3)
 				.Add<SkeletonAnimation>("mBossMonster/mSpineMonster", "mBossMonster/mSpineEffect")
 				.Add<MeshRenderer>("mBossMonster/mSpineMonster", "mBossMonster/mSpineEffect")
@@ -38,21 +38,20 @@ namespace Host
 
 		static Spec InventoryScene()
 		{
-			return WithEquipment(WithTopBar(new Spec()), "")
+			return WithEquipment(WithBars(new Spec(), false), "")
 				.Length("mEquipItems", 6).Length("mTabButtons", 3).Length("mTabContents", 3).Length("mSpriteHappyEndingStars", 9)
 				.Move("mEquipItems", "mEquipItemLayouts").Move("mEquipBuyItems", "mTabContents/0")
 				.Move("mLabelHappEndingCount", "mTabContents/2").Move("mSpriteHappyEndingStars", "mTabContents/2")
-				.Do(root => TownParts.Child<UIGrid>(SceneBuilder.At(root, "mTabContents/1"), "mGrid"))
-				.Attach<GridItem>("mTabContents/1/mGrid")
+				.Child("mTabContents/1/mGrid").Add<UIGrid>("mTabContents/1/mGrid").Attach<GridItem>("mTabContents/1/mGrid")
 				.Attach<InventoryQuestItem>("mTabContents/1/mGrid/mPrefebItem")
 				.Prefab("mTabContents/1/mGrid/mPrefebItem");
 		}
 
-		static Spec EquipCheckScene() { return WithEquipment(WithTopBar(new Spec()), ""); }
+		static Spec EquipCheckScene() { return WithEquipment(WithBars(new Spec(), false), ""); }
 
 		static Spec LoveCheckScene()
 		{
-			return WithTopBar(new Spec()).Length("mChInfos", 3)
+			return WithBars(new Spec(), false).Length("mChInfos", 3)
 				.Add<UISprite>("mChInfos/0/mProgressLove", "mChInfos/1/mProgressLove", "mChInfos/2/mProgressLove");
 		}
 
@@ -65,8 +64,6 @@ namespace Host
 			return spec.Length(prefix + "mEquipBuyItems", 6).Length(prefix + "mHeroLayout/mSpriteEquip", 6)
 				.Inactive(prefix + "mEquipBuyLayout", prefix + "mParticle");
 		}
-
-		static Spec WithTopBar(Spec spec) { return TownParts.Bars(spec, false); }
 
 		/// <summary>The sword effect template: its sprite on the animation's own object.</summary>
 		static Spec WithSwordEffect(Spec spec)

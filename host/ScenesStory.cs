@@ -15,11 +15,7 @@ namespace Host
 				.Add<UIButton>("mPannelDream", "mChoiceSprites/0", "mChoiceSprites/1", "mChoiceSprites/2")
 				.Add<UI2DSprite>("mPannelDream")
 				.Attach<DreamMessage>("mPrefebDreamMessage")
-				.Do(root => {
-					GameObject message = SceneBuilder.At(root, "mPrefebDreamMessage");
-					new GameObject("bg").AddComponent<UISprite>().transform.parent = message.transform;
-					new GameObject("text").AddComponent<UILabel>().transform.parent = message.transform;
-				})
+				.Child("mPrefebDreamMessage/bg", "mPrefebDreamMessage/text").Add<UISprite>("mPrefebDreamMessage/bg").Add<UILabel>("mPrefebDreamMessage/text")
 				.Prefab("mPrefebDreamMessage")
 				.Add<AnimationEvents>("mEndingAnimation")
 				.Move("mLabelDay", "mLabelDayBg").Move("mChoiceSprites", "mChoiceBg").Move("mLabelChoice", "mChoiceBg")

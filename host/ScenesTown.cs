@@ -6,7 +6,7 @@ namespace Host
 	{
 		static Spec WorldMapScene()
 		{
-			return TownParts.Bars(new Spec()
+			return WithBars(new Spec()
 				.Length("mBtnTowns", 3).Length("mParticles", 3).Length("mSpriteEndingIcons", 3)
 				.Inactive("mParticles/0", "mParticles/1", "mParticles/2", "mSpriteEndingIcons/0", "mSpriteEndingIcons/1", "mSpriteEndingIcons/2"), true);
 		}
@@ -14,7 +14,7 @@ namespace Host
 		/// <summary>Option (a) of scenes.md: mTalkButtons "0".."2" talk, mButtons "3".."5" dungeon, shop and field.</summary>
 		static Spec TownScene()
 		{
-			return TownParts.Bars(new Spec()
+			return WithBars(new Spec()
 				.Length("mButtons", 6).Length("mTalkButtons", 3).Length("mCompleteIcons", 3).Length("mQuestIcons", 3).Length("mQuestIconPositions", 3)
 				.Add<Animation>("mQuestIcons/0", "mQuestIcons/1", "mQuestIcons/2")
 				.Do(root => {
@@ -27,7 +27,7 @@ namespace Host
 
 		static Spec ShopScene()
 		{
-			return TownParts.Bars(new Spec()
+			return WithBars(new Spec()
 				.Attach<ShopItemLayout>("mItemScrollView/mPrefebItem1").Attach<ShopItemLayout>("mItemScrollView/mPrefebItem2")
 				.Do(root => {
 					ShopItemLayout item1 = SceneBuilder.At(root, "mItemScrollView/mPrefebItem1").GetComponent<ShopItemLayout>();
@@ -36,7 +36,7 @@ namespace Host
 					ShopItemLayout item2 = SceneBuilder.At(root, "mItemScrollView/mPrefebItem2").GetComponent<ShopItemLayout>();
 					Object.Destroy(item2.touchButton.gameObject);
 					item2.touchButton = null;
-					TownParts.Child<UILabel>(item2.gameObject, "mLabelSold").text = "구매 완료";
+					SceneBuilder.Child(item2.gameObject, "mLabelSold").AddComponent<UILabel>().text = "구매 완료";
 				})
 				.Prefab("mItemScrollView/mPrefebItem1", "mItemScrollView/mPrefebItem2")
 				.Move("mLayoutBox1", "mLayout1").Move("mLayoutBox2", "mLayout1").Move("mLabelTalk", "mLayout1/mLayoutBox2").Move("mItemScrollView", "mLayout2")
@@ -45,38 +45,18 @@ namespace Host
 
 		static Spec QuestListScene()
 		{
-			Spec spec = new Spec();
-			return TownParts.Bars(spec
-				.Do(root => {
-					GameObject grid = TownParts.Child<UIGrid>(root, "mGrid").gameObject;
-					SceneBuilder.Attach(grid, typeof(GridQuestItem), "mGrid", spec);
-				})
+			return WithBars(new Spec()
+				.Child("mGrid").Add<UIGrid>("mGrid").Attach<GridQuestItem>("mGrid")
 				.Attach<QuestItemLayout>("mGrid/mPrefebItem")
 				.Inactive("mGrid/mPrefebItem/mSpriteCheck", "mGrid/mPrefebItem/mSpriteQuestOK", "mGrid/mPrefebItem/mBtnStory")
 				.Prefab("mGrid/mPrefebItem"), false);
 		}
-	}
 
-	/// <summary>Children that no field names: the top bar every such scene looks up, and the bottom bar.</summary>
-	internal static class TownParts
-	{
-		internal static Spec Bars(Spec spec, bool bottom)
+		/// <summary>The top bar that every such scene looks up, and the bottom bar of the world map and the town.</summary>
+		static Spec WithBars(Spec spec, bool bottom)
 		{
-			return spec.Do(root => {
-				SceneBuilder.Attach(Node(root, "mTopBar"), typeof(TopBar), "mTopBar", spec);
-				if (bottom) {
-					Child<BottomBar>(root, "mBottomBar");
-				}
-			});
-		}
-
-		internal static T Child<T>(GameObject parent, string name) where T : Component { return Node(parent, name).AddComponent<T>(); }
-
-		static GameObject Node(GameObject parent, string name)
-		{
-			GameObject go = new GameObject(name);
-			go.transform.parent = parent.transform;
-			return go;
+			spec.Child("mTopBar").Attach<TopBar>("mTopBar");
+			return bottom ? spec.Child("mBottomBar").Add<BottomBar>("mBottomBar") : spec;
 		}
 	}
 }
