@@ -21,7 +21,7 @@ public static class Strings
 	public const string MENT_UNITY_AD = "오늘은 더 이상 동영상을 볼 수 없습니다.\n내일 다시 찾아 주세요.";
 	public const string MENT_NICKNAME_INPUT_ERROR = "닉네임을 입력해 주세요.";
 	public const string MENT_NICKNAME_CHANGE = "닉네임이 '{0}'(으)로 바뀌었습니다.";
-	public const string MENT_REVIEW = "용사님의 모험이 즐거우신가요?\n리뷰를 남겨 주시면 보답으로 골드를 드립니다!";
+	public const string MENT_REVIEW = "용사님의 모험이 즐거우신가요?\n리뷰로 용사님의 이야기를 들려주세요!";
 	public const string MENT_TURN_OFF = "시간을 흘려보내시겠습니까?";
 	public const string MENT_CANT_JOIN_TALK = "15일이 지났어... 이제는 던전에 가야 할 때야!";
 	public const string MENT_CANT_JOIN_DUNGEON = "아직 던전에 들어갈 때가 아니야. 16일째부터 들어갈 수 있어.";

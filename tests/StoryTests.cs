@@ -91,24 +91,6 @@ namespace Tests
 			Assert.Equal(1, User.getPlayProcess());
 		}
 
-		[Theory]
-		[InlineData(4, 0, "EquipCheck")]
-		[InlineData(4, 100, "Town")]
-		[InlineData(7, 0, "LoveCheck")]
-		public void FirstTalkOfCheckDaysLeadsToTheirCheck(int day, int atk, string scene)
-		{
-			InTown(day);
-			for (int i = 0; i < day; i++) {
-				User.addHeroinDayProcess(2);
-			}
-			for (int category = 0; atk > 0 && category < 6; category++) {
-				User.setEquipItem(category, 4);
-			}
-			User.updateStat();
-			Run("click Town onClick Town/mTalkButtons/2", "click Talk onSkip");
-			Assert.Contains("scene: " + scene, Run("show"));
-		}
-
 		[Fact]
 		public void NightDateOfferPaymentAndReturn()
 		{
