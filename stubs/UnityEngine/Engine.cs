@@ -163,25 +163,18 @@ namespace UnityEngine
 	{
 	}
 
+	/// <summary>Nothing is drawn: particles and clip animations only take their calls.</summary>
 	public class ParticleSystem : Component
 	{
-		internal bool mPlaying;
-
-		public void Clear() { mPlaying = false; }
-		public void Play() { mPlaying = true; }
+		public void Clear() { }
+		public void Play() { }
 	}
 
 	public class Animation : Behaviour
 	{
-		internal string mPlaying;
-
 		public WrapMode wrapMode { get; set; }
 
-		public bool Play(string animation)
-		{
-			mPlaying = animation;
-			return true;
-		}
+		public bool Play(string animation) { return true; }
 	}
 
 	public class AudioSource : Behaviour

@@ -505,7 +505,5 @@ namespace UnityEngine
 		{
 			sInvokes.RemoveAll(t => t.target == target && t.method == method);
 		}
-
-		internal static bool PendingInvokes() { return sInvokes.Count > 0; }
 	}
 }
