@@ -120,11 +120,17 @@ namespace Host
 			}
 		}
 
+		/// <summary>The path of an object, with "[i]" where siblings share its name.</summary>
 		internal static string PathOf(GameObject go)
 		{
-			string path = go.name;
-			for (Transform t = go.transform.parent; t != null; t = t.parent) {
-				path = t.gameObject.name + "/" + path;
+			string path = null;
+			for (Transform t = go.transform; t != null; t = t.parent) {
+				string name = t.gameObject.name;
+				if (t.parent != null) {
+					List<Transform> named = t.parent.mChildren.Where(c => c.gameObject.name == name).ToList();
+					name += named.Count > 1 ? "[" + named.IndexOf(t) + "]" : "";
+				}
+				path = path == null ? name : name + "/" + path;
 			}
 			return path;
 		}

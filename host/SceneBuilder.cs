@@ -79,12 +79,14 @@ namespace Host
 			return root;
 		}
 
-		/// <summary>The object at a path below root ("mSetting/mSpriteBg"), active or not.</summary>
+		/// <summary>The object at a path below root ("mSetting/mSpriteBg"), active or not; "name[2]" is the third of that name.</summary>
 		internal static GameObject At(GameObject root, string path)
 		{
 			GameObject go = root;
-			foreach (string name in path.Split('/', StringSplitOptions.RemoveEmptyEntries)) {
-				go = go.transform.mChildren.Select(t => t.gameObject).LastOrDefault(g => g.name == name);
+			foreach (string segment in path.Split('/', StringSplitOptions.RemoveEmptyEntries)) {
+				string[] parts = segment.TrimEnd(']').Split('[');
+				List<GameObject> named = go.transform.mChildren.Select(t => t.gameObject).Where(g => g.name == parts[0]).ToList();
+				go = parts.Length > 1 ? named.ElementAtOrDefault(int.Parse(parts[1])) : named.LastOrDefault();
 				if (go == null) {
 					throw new ArgumentException("no " + path + " under " + root.name);
 				}
