@@ -42,7 +42,7 @@ public static class GoogleIAB
 	public static void queryInventory(string[] skus)
 	{
 		List<GooglePurchase> owned = sOwned.Where(p => skus == null || skus.Contains(p.productId)).ToList();
-		List<GoogleSkuInfo> infos = (skus ?? new string[0]).Select(sku => new GoogleSkuInfo(sku)).ToList();
+		List<GoogleSkuInfo> infos = (skus ?? new string[0]).Select(sku => new GoogleSkuInfo()).ToList();
 		World.Print("[iab] queryInventory(): " + owned.Count + " owned");
 		GoogleIABManager.queryInventorySucceeded(owned, infos);
 	}
@@ -108,9 +108,6 @@ public class GooglePurchase
 
 public class GoogleSkuInfo
 {
-	internal readonly string productId;
-
-	internal GoogleSkuInfo(string sku) { productId = sku; }
 }
 
 namespace Prime31

@@ -25,12 +25,8 @@ namespace TnkAd
 
 	public class Plugin
 	{
-		const int NO_AD = -1;
-
 		/// <summary>Points earned and not yet spent (setting STANDIN_TNK_POINTS).</summary>
 		internal static int Points;
-		/// <summary>Videos ready to show (a test only).</summary>
-		internal static int Videos;
 		static long sSeq;
 
 		static Plugin() { int.TryParse(Environment.GetEnvironmentVariable("STANDIN_TNK_POINTS"), out Points); }
@@ -60,19 +56,7 @@ namespace TnkAd
 			Send(handlerName, "onReturnPurchaseItemImpl", Points + "," + seq);
 		}
 
-		/// <summary>Shows a video only when one is ready; otherwise the handler gets onFailure.</summary>
-		public void prepareVideoAd(string placement, string handlerName)
-		{
-			Print("prepareVideoAd(" + placement + "): " + (Videos > 0 ? "shown" : "none ready"));
-			if (Videos <= 0) {
-				Send(handlerName, "onFailure", NO_AD);
-				return;
-			}
-			Videos--;
-			Send(handlerName, "onLoad", null);
-			Send(handlerName, "onShow", null);
-			Send(handlerName, "onVideoCompleted", false);
-		}
+		public void prepareVideoAd(string placement, string handlerName) { Print("prepareVideoAd(" + placement + ")"); }
 
 		static void Print(string line) { World.Print("[tnk] " + line); }
 
