@@ -186,7 +186,7 @@ namespace Host
 			return true;
 		}
 
-		/// <summary>What a tap on a button does: the handler on the object at path, if the player can reach it.</summary>
+		/// <summary>What a tap on a button does: the public handler on the object at path, if the player can reach it.</summary>
 		void Click(string path, string method, string arg)
 		{
 			GameObject target = Need(path);
@@ -198,7 +198,7 @@ namespace Host
 				return;
 			}
 			foreach (Component component in target.mComponents.ToArray()) {
-				MethodInfo m = component.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+				MethodInfo m = component.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public);
 				if (m == null) {
 					continue;
 				}

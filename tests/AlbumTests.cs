@@ -23,9 +23,9 @@ namespace Tests
 			Assert.Contains("object_Illust_Button/1: btn_illust_girl2", screen);
 			Assert.Contains("object_Illust_Button/0\n", screen);
 
-			Run("click " + ILLUST + "0 OnClick");
+			Run("click IllustEnding OnClick " + ILLUST + "0");
 			Assert.False(Active(VIEW));
-			Run("click " + ILLUST + "1 OnClick");
+			Run("click IllustEnding OnClick " + ILLUST + "1");
 			Assert.Equal("illust_girl2", Get<UI2DSprite>(VIEW + "/Illust_Sprite").sprite2D.name);
 			Run("click IllustEnding onClickIllustInBtnBack " + VIEW);
 			Assert.False(Active(VIEW));
@@ -41,7 +41,7 @@ namespace Tests
 			Assert.Contains("scene: Talk < IllustEnding < Main", Run("show"));
 			Assert.Equal("xml/ending_final3", ((TalkObject)SingletonTemplete<SceneData>.Instance.getValue(Strings.KEY_OBJECT)).filePath);
 
-			Run("click Talk onSkip", "click IllustEnding onClickIllust IllustEnding/btn_illust", "click " + ILLUST + "2 OnClick");
+			Run("click Talk onSkip", "click IllustEnding onClickIllust IllustEnding/btn_illust", "click IllustEnding OnClick " + ILLUST + "2");
 			Assert.Contains("scene: IllustEnding < Main", Run("show"));
 			Assert.Equal("illust_girl3", Get<UI2DSprite>(VIEW + "/Illust_Sprite").sprite2D.name);
 		}
@@ -53,7 +53,7 @@ namespace Tests
 			Start();
 			Run("click Main onAlbum");
 			Player.Find(ILLUST + "1").SendMessage("OnClick");
-			Assert.Contains("can't be pressed now", Run("click " + ILLUST + "1 OnClick"));
+			Assert.Contains("can't be pressed now", Run("click IllustEnding OnClick " + ILLUST + "1"));
 
 			Run("click IllustEnding onClickIllust IllustEnding/btn_illust");
 			Player.Find(ILLUST + "1").SendMessage("OnClick");

@@ -22,6 +22,8 @@ namespace Tests
 			Assert.Contains("[error] [GoogleIAB:결재실패] purchaseFailedEvent", bought);
 			Assert.Equal(1000, User.getGold());
 			Assert.False(Active("Base/mPopupBoxOkCancel"));
+			Assert.Contains("[host] no purchaseSucceededEvent on Base", Run("click Base purchaseSucceededEvent gold_30000"));
+			Assert.Equal(1000, User.getGold());
 
 			Run("click Main onGold", "click Base/mGoldPopup onClose");
 			Assert.Equal("추천 앱을 받고, \n무료로 골드를 충전하세요! \n무료충전소로 이동 할까요?", Text("Base/mPopupBoxOkCancel/mLabelText"));
