@@ -11,15 +11,19 @@ namespace Host
 				.Inactive("mParticles/0", "mParticles/1", "mParticles/2", "mSpriteEndingIcons/0", "mSpriteEndingIcons/1", "mSpriteEndingIcons/2"), true);
 		}
 
-		/// <summary>Option (a) of scenes.md: mTalkButtons "0".."2" talk, mButtons "3".."5" dungeon, shop and field.</summary>
+		/// <summary>mButtons named by the action their sprites show (dungeon, girl1-3, shop, field): "3", "0", "1", "2", "4", "5". mTalkButtons is never read.</summary>
 		static Spec TownScene()
 		{
 			return WithBars(new Spec()
-				.Length("mButtons", 6).Length("mTalkButtons", 3).Length("mCompleteIcons", 3).Length("mQuestIcons", 3).Length("mQuestIconPositions", 3)
+				.Length("mButtons", 6).Length("mCompleteIcons", 3).Length("mQuestIcons", 3).Length("mQuestIconPositions", 3)
 				.Add<Animation>("mQuestIcons/0", "mQuestIcons/1", "mQuestIcons/2")
 				.Do(root => {
 					for (int i = 0; i < 3; i++) {
 						SceneBuilder.At(root, "mQuestIcons/" + i).transform.parent = SceneBuilder.At(root, "mQuestIconPositions/" + i).transform;
+					}
+					UIButton[] buttons = root.GetComponent<Town>().mButtons;
+					for (int i = 0; i < buttons.Length; i++) {
+						buttons[i].name = "301245"[i].ToString();
 					}
 				})
 				.Inactive("mPopupDownload"), true);

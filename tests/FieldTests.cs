@@ -239,7 +239,7 @@ namespace Tests
 		{
 			User.initTown(0);
 			Saved(days, equip);
-			Run("click WorldMap OnPressTown WorldMap/mBtnTowns/0", "click Town/mPopupDownload onClose", "click Town onClick Town/mTalkButtons/1", "click Talk onSkip Talk/mButtonSkip");
+			Run("click WorldMap OnPressTown WorldMap/mBtnTowns/0", "click Town/mPopupDownload onClose", "click Town onClick Town/mButtons/1", "click Talk onSkip Talk/mButtonSkip");
 		}
 
 		[Fact]
@@ -250,7 +250,7 @@ namespace Tests
 			Assert.Equal("장비 점검", Text("EquipCheck/mTopBar/mTitle"));
 			Run("click EquipCheck onStory");
 			Assert.Equal("scene: Town < WorldMap < Main", Scene());
-			Run("click Town onClick Town/mTalkButtons/2", "click Talk onSkip Talk/mButtonSkip");
+			Run("click Town onClick Town/mButtons/2", "click Talk onSkip Talk/mButtonSkip");
 			Assert.Equal("scene: Town < WorldMap < Main", Scene());
 
 			FromStory(7);

@@ -30,7 +30,7 @@ namespace Tests
 			Run("click Main onStart", "click WorldMap OnPressTown WorldMap/mBtnTowns/" + town, "click Town/mPopupDownload onClose");
 		}
 
-		string TalkTo(int heroine) { return Run("click Town onClick Town/mTalkButtons/" + heroine); }
+		string TalkTo(int heroine) { return Run("click Town onClick Town/mButtons/" + heroine); }
 
 		/// <summary>Taps the text box until the talk ends or shows a choice, a picture or a popup; what was printed.</summary>
 		string Next()

@@ -114,11 +114,11 @@ namespace Tests
 			Run("click Town/mPopupDownload onClose");
 			Assert.False(Active("Town/mPopupDownload"));
 
-			Run("click Town onClick Town/mTalkButtons/0", "click Talk onSkip Talk/mButtonSkip");
+			Run("click Town onClick Town/mButtons/0", "click Talk onSkip Talk/mButtonSkip");
 			Assert.Equal((1, 0), (Talked().talkType, Talked().heroinIndex));
 			Assert.Equal("1일째 밤", Text("Town/mLabelDay"));
 			Assert.Equal("btn_town1_shop_2", Get<UIButton>("Town/mButtons/4").normalSprite);
-			Run("click Town onClick Town/mTalkButtons/2");
+			Run("click Town onClick Town/mButtons/2");
 			Assert.Equal("scene: Talk < Town < WorldMap < Main", Scene());
 			Assert.Equal((2, 2), (Talked().talkType, Talked().heroinIndex));
 
@@ -148,7 +148,7 @@ namespace Tests
 			int[] types = { 3, 4, 1 };
 			int[] quests = { 1, 2, 0 };
 			for (int i = 0; i < 3; i++) {
-				Run("click Town onClick Town/mTalkButtons/" + i);
+				Run("click Town onClick Town/mButtons/" + i);
 				Assert.Equal((types[i], quests[i], i), (Talked().talkType, Talked().questIndex, Talked().heroinIndex));
 				Run("click Talk/mTopBar onBack", "click Base/mPopupBoxOkCancel onOK");
 			}
@@ -163,9 +163,9 @@ namespace Tests
 			Assert.Equal(Strings.MENT_CANT_JOIN_DUNGEON, Text("Base/heroMentLayout/mTextBoxLayout/labelText"));
 			Run("click Base/heroMentLayout onNext", "click Town onTurnOff", "click Base/mPopupBoxOkCancel onOK", "click Town onTurnOff", "click Base/mPopupBoxOkCancel onOK");
 			Assert.Equal("16일째 낮", Text("Town/mLabelDay"));
-			Assert.Equal("btn_map_dungeon_open", Get<UIButton>("Town/mButtons/0").normalSprite);
+			Assert.Equal("btn_map_dungeon_open", Get<UIButton>("Town/mButtons/3").normalSprite);
 
-			Run("click Town onClick Town/mTalkButtons/0");
+			Run("click Town onClick Town/mButtons/0");
 			Assert.Equal(Strings.MENT_CANT_JOIN_TALK, Text("Base/heroMentLayout/mTextBoxLayout/labelText"));
 			Run("click Base/heroMentLayout onNext", "click Town onTurnOff", "click Base/mPopupBoxOkCancel onOK");
 			Assert.Equal("16일째 낮", Text("Town/mLabelDay"));
