@@ -1,16 +1,13 @@
-// Plain stand-in for the audio toolkit (AudioController): keeps the current music and what plays;
+// Plain stand-in for the audio toolkit (AudioController): keeps the current music;
 // there is no sound device.
-using System.Collections.Generic;
 using UnityEngine;
 
 public static class AudioController
 {
 	internal static AudioObject sMusic;
-	internal static readonly List<string> sPlayed = new List<string>();
 
 	public static AudioObject Play(string audioID)
 	{
-		sPlayed.Add(audioID);
 		return Create(audioID);
 	}
 

@@ -41,7 +41,7 @@ public static class ES2
 
 public class ES2Settings
 {
-	public enum SaveLocation { File, PlayerPrefs, Memory }
+	public enum SaveLocation { File }
 }
 
 public static class ES2GlobalSettings

@@ -42,9 +42,8 @@ public static class GoogleIAB
 	public static void queryInventory(string[] skus)
 	{
 		List<GooglePurchase> owned = sOwned.Where(p => skus == null || skus.Contains(p.productId)).ToList();
-		List<GoogleSkuInfo> infos = (skus ?? new string[0]).Select(sku => new GoogleSkuInfo()).ToList();
 		World.Print("[iab] queryInventory(): " + owned.Count + " owned");
-		GoogleIABManager.queryInventorySucceeded(owned, infos);
+		GoogleIABManager.queryInventorySucceeded(owned, new List<GoogleSkuInfo>());
 	}
 
 	public static void consumeProduct(string sku)

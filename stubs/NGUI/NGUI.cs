@@ -77,19 +77,15 @@ public class UIScrollView : MonoBehaviour
 	public void ResetPosition() { }
 }
 
-/// <summary>Lays its active children out in rows of cells, in their order.</summary>
+/// <summary>Lays its active children out in one column, 200 apart, in their order.</summary>
 public class UIGrid : MonoBehaviour
 {
-	internal float cellWidth = 200f;
-	internal float cellHeight = 200f;
-	internal int maxPerLine = 1;
-
 	public void Reposition()
 	{
 		int i = 0;
 		foreach (Transform child in transform.mChildren) {
 			if (child.gameObject.activeSelf) {
-				child.localPosition = new Vector3((i % maxPerLine) * cellWidth, -(i / maxPerLine) * cellHeight, 0f);
+				child.localPosition = new Vector3(0f, -i * 200f, 0f);
 				i++;
 			}
 		}
@@ -127,7 +123,7 @@ public static class NGUITools
 /// <summary>Moves a value from `from` to `to` over `duration` seconds of game time.</summary>
 public abstract class UITweener : MonoBehaviour, IBusy
 {
-	public enum Style { Once, Loop, PingPong }
+	public enum Style { Once, PingPong }
 
 	public Style style;
 	public float duration = 1f;
@@ -177,7 +173,7 @@ public abstract class UITweener : MonoBehaviour, IBusy
 			}
 		} else {
 			float f = mFactor % 2f;
-			Sample(style == Style.Loop ? f % 1f : (f > 1f ? 2f - f : f));
+			Sample(f > 1f ? 2f - f : f);
 		}
 	}
 }

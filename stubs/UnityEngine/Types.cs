@@ -50,8 +50,6 @@ namespace UnityEngine
 		public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
 		public static bool operator ==(Rect a, Rect b) { return a.x == b.x && a.y == b.y && a.width == b.width && a.height == b.height; }
 		public static bool operator !=(Rect a, Rect b) { return !(a == b); }
-		public override bool Equals(object o) { return o is Rect && this == (Rect)o; }
-		public override int GetHashCode() { return x.GetHashCode() ^ y.GetHashCode() ^ width.GetHashCode() ^ height.GetHashCode(); }
 	}
 
 	public struct Ray
@@ -71,7 +69,7 @@ namespace UnityEngine
 
 	public enum KeyCode { None = 0, Escape = 27 }
 
-	public enum RuntimePlatform { WindowsEditor = 7, Android = 11 }
+	public enum RuntimePlatform { Android = 11 }
 
 	public enum WrapMode { Once = 1, Loop = 2 }
 
