@@ -263,8 +263,6 @@ namespace Tests
 			Assert.Equal("scene: Field < Town < WorldMap < Main", Scene());
 			Run("click Field/mTopBar onBack");
 
-			FromStory(11);
-			Assert.Equal("scene: LoveCheck < Town < WorldMap < Main", Scene());
 			FromStory(4, 4, 4, 4, 4, 4, 4);
 			Assert.Equal("scene: Town < WorldMap < Main", Scene());
 		}

@@ -12,7 +12,9 @@ namespace Tests
 		[Fact]
 		public void StartShowsIntroThenMainMenuWithData()
 		{
-			Start(false);
+			BillingServer.Date = new DateTime(2024, 3, 1);
+			mPlayer.Load("Base");
+			mPlayer.Settle();
 			Assert.Contains("button Base/mIntro", Run("show"));
 			string screen = Run("click Base onClickIntro Base/mIntro", "show");
 			Assert.Contains("scene: Main", screen);
@@ -20,7 +22,7 @@ namespace Tests
 			Assert.Null(Player.Find("Base/mIntro"));
 			Assert.Equal(3, SingletonTemplete<QuestManager>.Instance.mQuests.Count);
 			Assert.NotEmpty(SingletonTemplete<ItemManager>.Instance.questInfos);
-			Assert.Equal(DateTime.Today.ToString("yyyy-MM-dd"), Base.instance.toDayDate);
+			Assert.Equal("2024-03-01", Base.instance.toDayDate);
 		}
 
 		[Fact]
