@@ -29,6 +29,7 @@ public class HeroMentLayout : Layer
 	}
 	
 	public void show(string ment) {		
+		mXmlFile = null;
 		mMentIndex = 0;
 		mMents.Clear ();
 		mMents.Add (ment);

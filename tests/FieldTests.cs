@@ -255,9 +255,12 @@ namespace Tests
 
 			FromStory(7);
 			Assert.Equal("호감도 확인", Text("LoveCheck/mTopBar/mTitle"));
+			Assert.Equal("0", Text("LoveCheck/mLabelCha"));
 			Run("click LoveCheck onInventory");
 			Assert.Equal("scene: Inventory < LoveCheck < Town < WorldMap < Main", Scene());
-			Run("click Inventory/mTopBar onBack", "click LoveCheck onGoldBuy");
+			Run("click Inventory/mTabContents/0/mEquipBuyItems/0 onEquipItemBuy", "click Inventory/mEquipBuyLayout onBuy", "click Inventory/mTopBar onBack");
+			Assert.Equal("1", Text("LoveCheck/mLabelCha"));
+			Run("click LoveCheck onGoldBuy");
 			Assert.True(Active("Base/mGoldPopup"));
 			Run("click Base/mGoldPopup onClose", "click LoveCheck onField");
 			Assert.Equal("scene: Field < Town < WorldMap < Main", Scene());

@@ -47,6 +47,8 @@ namespace Tests
 			Run("wait 1");
 			Assert.True(Active("Base/heroMentLayout"));
 			Assert.False(User.getFirstTownClear(0));
+			Run("click Base/heroMentLayout onNext", "click Base/heroMentLayout onNext", "click Base/heroMentLayout onNext");
+			Assert.False(Active("Base/heroMentLayout"));
 
 			Run("click WorldMap OnPressTown WorldMap/mBtnTowns/2");
 			Assert.Equal(Strings.MENT_WORLDMAP_TOWNLOCK, Text("Base/mPopupBoxOk/mLabelText"));
@@ -57,6 +59,8 @@ namespace Tests
 			Assert.Equal(1, User.getPlayTown());
 			Assert.Equal("1일째 낮", Text("Town/mLabelDay"));
 			Assert.Equal("벨로나 항구", Text("Town/mTopBar/mTitle"));
+			Run("click Town onClick Town/mButtons/3", "click Base/heroMentLayout onNext");
+			Assert.False(Active("Base/heroMentLayout"));
 
 			Run("click Town/mTopBar onBack", "click WorldMap OnPressTown WorldMap/mBtnTowns/1");
 			Assert.Equal("scene: Town < WorldMap < Main", Scene());
