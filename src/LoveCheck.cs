@@ -9,14 +9,13 @@ public class LoveCheck : Scene {
 	
 	public LoveCheckCh[]	mChInfos;
 	
-	// Shown again after the inventory, an upgrade may have raised the charm.
+	// Also when shown again after the inventory, where an upgrade may have raised the charm.
 	void OnEnable () {
 		updateLayout();
 	}
 	
 	void Start () {
 		GetComponentInChildren<TopBar>().setTitle(Strings.TITLE_LOVE_CHECK);
-		updateLayout();
 	}
 	
 	private void updateLayout() {

@@ -23,20 +23,17 @@ public class Town : Scene
 
 	public PopupDownloadAssetBundle mPopupDownload;
 
-	// Shown again after a talk or another scene, the saved day and time may have moved on.
+	// Also when shown again after a talk or another scene, where the saved day and time may have
+	// moved on. The town index must be set before updateUI, because every per-town table lookup
+	// uses it.
 	void OnEnable ()
 	{
-		mTownIndex = SingletonTemplete<UserInfoManager>.Instance.getPlayTown ();
-		updateUI ();
+		mTownIndex = SingletonTemplete<UserInfoManager>.Instance.getPlayTown();
+		updateUI();
 	}
 
 	void Start()
 	{
-		// The town index must be set before updateUI, because every per-town table lookup below
-		// uses it.
-		mTownIndex = SingletonTemplete<UserInfoManager>.Instance.getPlayTown();
-		updateUI();
-
 		//다운로드 세팅
 		SingletonTemplete<AssetBundleManager>.Instance.downloadProgress = new AssetBundleManager.OnDownLoadProgress (onDownLoadProgress);
 		// These callbacks replace whatever another scene registered on the shared

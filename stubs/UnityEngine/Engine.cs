@@ -209,19 +209,18 @@ namespace UnityEngine
 
 	public class BoxCollider2D : Collider2D
 	{
-		internal Vector3 size = new Vector3(100f, 100f);
 	}
 
 	public static class Physics2D
 	{
-		/// <summary>Hits the first live box collider whose rectangle holds the ray's point.</summary>
+		/// <summary>Hits the first live box collider whose 100 by 100 rectangle (scaled with its object) holds the ray's point.</summary>
 		public static RaycastHit2D GetRayIntersection(Ray ray, float distance)
 		{
 			RaycastHit2D hit = new RaycastHit2D();
 			foreach (GameObject go in World.ActiveObjects()) {
 				BoxCollider2D box = go.GetComponent<BoxCollider2D>();
 				if (box != null && box.enabled) {
-					Vector3 size = Vector3.Scale(box.size, go.transform.lossyScale);
+					Vector3 size = Vector3.Scale(new Vector3(100f, 100f), go.transform.lossyScale);
 					Vector3 d = ray.origin - go.transform.position;
 					if (Math.Abs(d.x) <= size.x / 2 && Math.Abs(d.y) <= size.y / 2) {
 						hit.collider = box;

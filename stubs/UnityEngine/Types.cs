@@ -18,7 +18,6 @@ namespace UnityEngine
 		internal static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
 		internal static Vector3 Divide(Vector3 a, Vector3 b) { return new Vector3(b.x == 0 ? 0 : a.x / b.x, b.y == 0 ? 0 : a.y / b.y, b.z == 0 ? 0 : a.z / b.z); }
 		internal static Vector3 Lerp(Vector3 a, Vector3 b, float t) { return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t); }
-		public override string ToString() { return string.Format("({0}, {1}, {2})", x, y, z); }
 	}
 
 	public struct Quaternion
@@ -71,7 +70,7 @@ namespace UnityEngine
 
 	public enum RuntimePlatform { Android = 11 }
 
-	public enum WrapMode { Once = 1, Loop = 2 }
+	public enum WrapMode { Loop = 2 }
 
 	[AttributeUsage(AttributeTargets.Class)]
 	public sealed class AddComponentMenu : Attribute
