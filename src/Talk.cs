@@ -924,6 +924,7 @@ public class Talk : Scene {
 		List<TalkData> failTalkDatas = XmlParser.Read<TalkData>("xml/quest_fail");
 		mTalkDatas.Clear();
 		mTalkDatas.Add(failTalkDatas[mTalkObject.questIndex/2]);
+		mTalkIndex = 0;
 		loadTalkData();
 	}
 	

@@ -132,12 +132,12 @@ namespace Tests
 			InTown(1);
 			Quest quest = (Quest)SingletonTemplete<QuestManager>.Instance.questsForList[0];
 			TalkTo(quest.chIndex);
-			Run("click Talk onQuestCancel");
+			Run("click Talk onNext", "click Talk onQuestCancel");
 			Assert.Equal(XmlParser.Read<TalkData>("xml/quest_fail")[0].message, Text("Talk/mTalkTextBox/labelText"));
 			Next();
 			Assert.Equal(0, User.getQuestProcess(0));
 			TalkTo(quest.chIndex);
-			Run("click Talk onQuestJoin");
+			Run("click Talk onNext", "click Talk onQuestJoin");
 			Assert.Equal(1, User.getQuestProcess(0));
 
 			for (int day = quest.startDay; day < quest.endDay; day++) {
