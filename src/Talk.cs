@@ -613,14 +613,15 @@ public class Talk : Scene {
 			break;
 		case 13:	// 꿈 끝
 			// The fade-out runs while the next row loads at once; onDreamEnd hides the panel
-			// afterwards.
+			// afterwards. That row has played its own music and sound, so this one returns.
 			AnimationUtil.FadeOut(mPannelDream.gameObject, onDreamEnd);
 			onNext();
-			break;
+			return;
 		case 15:
 			// A paid offer is passed over, so the night story plays.
 			if(SingletonTemplete<UserInfoManager>.Instance.isBuyNightDate(mTalkObject.heroinIndex, SingletonTemplete<UserInfoManager>.Instance.getHeroinNightProcess(mTalkObject.heroinIndex))) {
 				onNextCallback();
+				return;
 			} else {
 				nightDateLayout(mTalkDatas[mTalkIndex]);
 			}
@@ -628,11 +629,11 @@ public class Talk : Scene {
 		case 20:
 			mFrontAnimation.gameObject.SetActive(true);
 			onNext();
-			break;
+			return;
 		case 21:
 			mFrontAnimation.gameObject.SetActive(false);
 			onNext();
-			break;
+			return;
 		}
 		if(mTalkDatas[mTalkIndex].bgm != null && !string.Empty.Equals(mTalkDatas[mTalkIndex].bgm)){
 			Singleton<AudioManager>.Instance.PlayMusic(mTalkDatas[mTalkIndex].bgm);

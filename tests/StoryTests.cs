@@ -56,6 +56,7 @@ namespace Tests
 			}
 			Assert.Contains("mPrefebDreamMessage(Clone)/text: 용사", shown);
 			Assert.DoesNotContain("@#@", shown);
+			Assert.Single(shown.Split('\n'), line => line.Trim() == "[music] b_talk");
 			Assert.True(User.getPrologue());
 			Assert.Contains("scene: Tutorial", Run("show"));
 
