@@ -179,13 +179,14 @@ public class Base : Scene
 		TapjoyUnity.Tapjoy.OnSpendCurrencyResponseFailure -= HandleSpendCurrencyResponseFailure;
 	}
 	
+	// The Tapjoy balance being spent; it is credited only once the spend has gone through.
+	private int mTapjoyBalance;
+
 	public void HandleGetCurrencyBalanceResponse (string currencyName, int balance)
 	{
 		if (balance > 0)
 		{
-			SingletonTemplete<UserInfoManager>.Instance.addGold(balance);
-			Base.refresh();
-			FenrivikPlugin.showSimpleToast(string.Format(Strings.MENT_GIVE_GOLD, balance));
+			mTapjoyBalance = balance;
 			TapjoyUnity.Tapjoy.SpendCurrency(balance);
 		}
 	}
@@ -196,6 +197,9 @@ public class Base : Scene
 
 	public void HandleSpendCurrencyResponse (string currencyName, int balance)
 	{
+		SingletonTemplete<UserInfoManager>.Instance.addGold(mTapjoyBalance);
+		Base.refresh();
+		FenrivikPlugin.showSimpleToast(string.Format(Strings.MENT_GIVE_GOLD, mTapjoyBalance));
 	}
 
 	public void HandleSpendCurrencyResponseFailure (string error)

@@ -750,19 +750,17 @@ public class FenrivikPlugin : TnkAd.EventHandler
 
     #region TNK 광고 콜백함수 Override
 
+    // The balance being spent; it is credited only once the purchase has gone through.
+    private int mQueryPoint;
+
     // 포인트 조회가 성공적으로 끝났을 때!
     public override void onReturnQueryPoint(int point)
     {
         Debug.Log("##### onReturnQueryPoint " + point);
 
-        if(EventGetTNKPoint != null)
-        {
-            EventGetTNKPoint(point);
-        }
-
         // Every successful point query immediately spends the full returned balance through
-        // purchaseItem, so the amount passed to EventGetTNKPoint is the amount consumed. Listeners
-        // must credit it at once; a zero balance still triggers a purchase call for zero.
+        // purchaseItem; a zero balance still triggers a purchase call for zero.
+        mQueryPoint = point;
         TnkAd.Plugin.Instance.purchaseItem(point, "", "FenrivikPlugin");
     }
 
@@ -771,6 +769,12 @@ public class FenrivikPlugin : TnkAd.EventHandler
     {
         Debug.Log("##### onReturnPurchaseItem point = " + curPoint);
         Debug.Log("##### onReturnPurchaseItem seqId = " + seqId);
+
+        // A failed purchase has a negative seqId and spent nothing, so nothing is credited.
+        if(seqId >= 0 && EventGetTNKPoint != null)
+        {
+            EventGetTNKPoint(mQueryPoint);
+        }
     }
 
     #endregion

@@ -73,6 +73,9 @@ namespace Tests
 			Assert.Contains("[android] showSimpleToast(25 골드를 받았습니다!)", resumed);
 			Run("resume");
 			Assert.Equal(1435, User.getGold());
+			// A balance the query still reports but the purchase can no longer spend is not credited.
+			Assert.Contains("seq -1", Run("click FenrivikPlugin onReturnQueryPoint 70"));
+			Assert.Equal(1435, User.getGold());
 		}
 
 		[Fact]
