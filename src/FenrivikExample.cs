@@ -61,6 +61,10 @@ public class FenrivikExample : MonoBehaviour {
 	// 포인트 지급이 완료됨을 알림, 실제 광고팝콘 에서 포인트 지급됨
 	public void mOnDidGiveRewardItemRequestResult(bool isSuccess,string rewardkey)
 	{		
+		if(!isSuccess)
+		{
+			return;
+		}
 		OldPoint = CurPoint;
 		CurPoint += rewardPoint;
 		Debug.Log ("[B21Plugin] AdPopcorn에서 포인트를 지급받았습니다:" + rewardPoint);

@@ -128,6 +128,8 @@ namespace Tests
 			Assert.Contains("[android] showDoubleDialogue(하이, 안녕하세요, 확인, 취소)\n[error] 더블다이얼로그 확인", log.Replace("\r", ""));
 			Assert.Contains("[iab] purchaseProduct(gold_5000): not paid", log);
 			Assert.Contains("gui Old Point:95 , Current Point:125", log);
+			IgaworksUnityPluginAOS.OnDidGiveRewardItemRequestResult(false, "standin_reward_1");
+			Assert.Contains("gui Old Point:95 , Current Point:125", Run("show"));
 		}
 
 		[Fact]
