@@ -49,8 +49,11 @@ public class AssetBundleManager : SingletonTemplete<AssetBundleManager>
 		// Clears a stop left over from an earlier request.
 		isStop = false;
 
-		// An already pooled path ends silently without calling downloadComplete.
+		// An already pooled path completes at once, as in the array version.
 		if (assetPool.ContainsKey(path)) {
+			if (downloadComplete != null) {
+				downloadComplete();
+			}
 			yield break;
 		}
 		

@@ -1,3 +1,4 @@
+using System.Collections;
 using System.IO;
 using System.Linq;
 using Host;
@@ -63,6 +64,15 @@ namespace Tests
 			Assert.True(Active(VIEW));
 			Run("click IllustEnding onClickIllustInBtnBack " + VIEW);
 			Assert.False(Active(VIEW));
+
+			// A bundle already loaded completes at once, like one just downloaded.
+			int completed = 0;
+			AssetBundleManager bundles = SingletonTemplete<AssetBundleManager>.Instance;
+			bundles.downloadComplete = () => completed++;
+			IEnumerator request = bundles.assetBundleRequest("http://assets.example/Dungeon/Android/" + Strings.IMAGES_ILLUST[1], 2);
+			while (request.MoveNext()) {
+			}
+			Assert.Equal(1, completed);
 		}
 
 		[Fact]
