@@ -474,7 +474,6 @@ public class Base : Scene
 	{
 		if (www.error != null) {
 			Debug.Log ("[Error] " + www.error);
-			return;
 		} else {
 			try{
 				JSONObject json = new JSONObject(www.text);
@@ -485,7 +484,7 @@ public class Base : Scene
 
 				toDayDate = statJson.GetField("servertime").str;
 
-			}catch(UnityException e){
+			}catch(System.Exception e){
 				Debug.Log (e.Message);
 			}
 		}

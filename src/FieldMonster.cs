@@ -32,7 +32,7 @@ public class FieldMonster : MonoBehaviour {
 		// mLevel indexes every FIELD_* array in Integers, so it must stay within their length
 		// (0..2).
 		mCurrentHp = mMaxHp = Integers.FIELD_MONSTER_HP[mLevel];
-		mLabelHp.text = string.Format("Lv.{0:D}", mLevel + 1);
+		mLabelLevel.text = string.Format("Lv.{0:D}", mLevel + 1);
 		mSkelAnim = mSpineObject.GetComponent<SkeletonAnimation>();
 		// This changes sharedMaterial, so every renderer using that material gets the new queue.
 		mSpineObject.GetComponent<MeshRenderer>().sharedMaterial.renderQueue = 3001;

@@ -35,8 +35,7 @@ public class GridQuestItem : MonoBehaviour
 					substituteQuestItemLayout.mSpriteCh.MakePixelPerfect();
 					substituteQuestItemLayout.mSpriteIcon.spriteName = substituteQuestItem.icon;
 
-					// Purchase count is read by quest index i here, not by the quest's itemIndex.
-					int substituteQuestItemBuy = UserInfoManager.Instance.getQuestItemBuy(i);
+					int substituteQuestItemBuy = UserInfoManager.Instance.getQuestItemBuy(substituteQuest.itemIndex-1);
 					// Shows e.g. "1/1" once bought, "0/1" before.
 					substituteQuestItemLayout.mLabelCount.text = string.Format("{0:D}/1", substituteQuestItemBuy);
 					if (substituteQuestItemBuy > 0) {

@@ -37,7 +37,7 @@ public class Shop : Scene
 	{
 		this.mLayoutBox1.SetActive(false);
 		this.mLayoutBox2.SetActive(true);
-		int num = UnityEngine.Random.Range(0, Strings.MENT_SHOP.Length - 1);
+		int num = UnityEngine.Random.Range(0, Strings.MENT_SHOP.Length);
 		this.mLabelTalk.text = Strings.MENT_SHOP[num];
 	}
 
