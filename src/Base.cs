@@ -509,7 +509,7 @@ public class Base : Scene
 		else
 		{
 			TalkObject obj = new TalkObject();
-			obj.talkType = 5;
+			obj.talkType = Talk.TYPE_FILE;
 			obj.filePath = "xml/prologue";
 			SingletonTemplete<SceneData>.Instance.addValue(Strings.KEY_OBJECT, obj);
 

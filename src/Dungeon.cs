@@ -88,7 +88,7 @@ public class Dungeon : Scene {
 	private void onEnd() {
 
 		TalkObject talkObject	= new TalkObject();
-		talkObject.talkType 	= 6;
+		talkObject.talkType 	= Talk.TYPE_ENDING;
 		
 		SingletonTemplete<SceneData>.Instance.addValue(Strings.KEY_OBJECT, talkObject);
 		

@@ -92,7 +92,7 @@ public class IllustEnding : EventManager {
 		// Cleared, so a later illustration download does not replay the ending.
 		SingletonTemplete<AssetBundleManager>.Instance.downloadComplete 		= null;
 		TalkObject talkObject	= new TalkObject();
-		talkObject.talkType 	= 5;
+		talkObject.talkType 	= Talk.TYPE_FILE;
 		// Ending files are numbered from 1, so index 0 loads ending_final1.
 		talkObject.filePath 	= string.Format("xml/ending_final{0}", mSelectEndingIndex + 1);
 	

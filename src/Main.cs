@@ -67,7 +67,7 @@ public class Main : Scene {
 			Base.instance.popupNameInput();
 		} else if (SingletonTemplete<UserInfoManager>.Instance.getPrologue() == false) {
 			TalkObject talkObject	= new TalkObject();
-			talkObject.talkType 	= 5;
+			talkObject.talkType 	= Talk.TYPE_FILE;
 			talkObject.filePath 	= "xml/prologue";
 
 			SingletonTemplete<SceneData>.Instance.addValue(Strings.KEY_OBJECT, talkObject);

@@ -45,8 +45,8 @@ public class QuestItemLayout : MonoBehaviour
 	private void onDownLoadComplete()
 	{
 		TalkObject talkObject = new TalkObject();
-		// Talk type 5 plays a story file from the xml folder.
-		talkObject.talkType = 5;
+		// TYPE_FILE plays a story file from the xml folder.
+		talkObject.talkType = Talk.TYPE_FILE;
 		talkObject.filePath = "xml/" + storyFileName;
 
 		// The Talk scene reads its setup from SceneData under KEY_OBJECT.

@@ -2,7 +2,7 @@ using UnityEngine;
 
 
 /// <summary>
-/// Tells the Talk scene what to play; talkType 5 plays filePath as a story.
+/// Tells the Talk scene what to play; talkType Talk.TYPE_FILE plays filePath as a story.
 /// </summary>
 public class TalkObject
 {

@@ -163,7 +163,7 @@ public class Town : Scene
 			}
 
 			for (int j = 0; j < mTalkObject.Length; j++) {
-				mTalkObject [j].talkType = 1;
+				mTalkObject [j].talkType = Talk.TYPE_DAY_TALK;
 			}
 
 			//퀘스트 체크
@@ -176,7 +176,7 @@ public class Town : Scene
 				//퀘스트 시작 조건
 				if (questPlay.startDay == playDay + 1) {
 					if (SingletonTemplete<UserInfoManager>.Instance.getQuestProcess (i) == 0) {
-						mTalkObject [charIndex].talkType = 3;
+						mTalkObject [charIndex].talkType = Talk.TYPE_QUEST_START;
 						mTalkObject [charIndex].questIndex = i;
 						mQuestIcons [charIndex].gameObject.SetActive (true);
 						mQuestIcons [charIndex].spriteName = "map_quest";
@@ -186,7 +186,7 @@ public class Town : Scene
 					//퀘스트 완료 조건
 				} else if (questPlay.endDay <= playDay + 1) {
 					if (SingletonTemplete<UserInfoManager>.Instance.getQuestProcess (i) == 1) {
-						mTalkObject [charIndex].talkType = 4;
+						mTalkObject [charIndex].talkType = Talk.TYPE_QUEST_END;
 						mTalkObject [charIndex].questIndex = i;
 						mQuestIcons [charIndex].gameObject.SetActive (true);
 						mQuestIcons [charIndex].spriteName = "map_quest_end";
@@ -204,10 +204,10 @@ public class Town : Scene
 				mButtons [i].normalSprite = Strings.IMAGES_TOWN_BUTTON [mTownIndex, i] + "_2";
 			}
 
-			// Night overrides every talk type to 2, so quests are never offered or completed at
-			// night.
+			// Night overrides every talk type to TYPE_NIGHT_TALK, so quests are never offered or
+			// completed at night.
 			for (int j = 0; j < mTalkObject.Length; j++) {
-				mTalkObject [j].talkType = 2;
+				mTalkObject [j].talkType = Talk.TYPE_NIGHT_TALK;
 			}
 		}
 
@@ -230,14 +230,14 @@ public class Town : Scene
 
 	/// <summary>
 	/// Used as the OK branch when the town is already cleared: it marks the boss cleared and
-	/// replaces the scene with ending talk type 6.
+	/// replaces the scene with the ending talk.
 	/// </summary>
 	void onEnding ()
 	{
 		SingletonTemplete<UserInfoManager>.Instance.setClearBoss (true);
 
 		TalkObject talkObject = new TalkObject ();
-		talkObject.talkType = 6;
+		talkObject.talkType = Talk.TYPE_ENDING;
 		SingletonTemplete<SceneData>.Instance.addValue (Strings.KEY_OBJECT, talkObject);
 
 		SceneManager.Instance.replaceScene ("Talk");
@@ -256,7 +256,7 @@ public class Town : Scene
 				Base.instance.heroMentLayout.show (Strings.MENT_CANT_JOIN_TALK);
 				return;
 			}
-			if (mTalkObject [mSelectButtonIndex].talkType == 2) {
+			if (mTalkObject [mSelectButtonIndex].talkType == Talk.TYPE_NIGHT_TALK) {
 				SingletonTemplete<SceneData>.Instance.addValue (Strings.KEY_OBJECT, mTalkObject [mSelectButtonIndex]);
 				SceneManager.Instance.pushScene ("Talk");
 			} else {

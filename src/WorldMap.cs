@@ -100,7 +100,7 @@ public class WorldMap : Scene
 	void onDownLoadComplete ()
 	{
 		TalkObject talkObject = new TalkObject ();
-		talkObject.talkType = 6;
+		talkObject.talkType = Talk.TYPE_ENDING;
 		SingletonTemplete<SceneData>.Instance.addValue (Strings.KEY_OBJECT, talkObject);
 		SceneManager.Instance.pushScene ("Talk");
 	}
