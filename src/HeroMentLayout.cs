@@ -57,7 +57,7 @@ public class HeroMentLayout : Layer
 		int type = mTalkDatas [mTalkIndex].type;
 		
 		switch (type) {
-		case 1: // 1, 대사
+		case Integers.XML_TYPE_TALK: // 1, 대사
 			loadTalkLayout( mTalkDatas [mTalkIndex] );
 			break;
 		}

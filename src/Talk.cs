@@ -555,19 +555,19 @@ public class Talk : Scene {
 		mLayoutNightDate.gameObject.SetActive(false);
 		
 		switch(mTalkDatas[mTalkIndex].type) {
-		case 1:	// 대사
+		case Integers.XML_TYPE_TALK:	// 대사
 			loadTalkLayout(mTalkDatas[mTalkIndex]);
 			break;
-		case 2:	// 선택지
+		case Integers.XML_TYPE_CHOICE:	// 선택지
 			addChoiceLayout(mTalkDatas[mTalkIndex]);
 			break;
-		case 3:	// 본문
+		case Integers.XML_TYPE_QUEST_START:	// 본문
 			loadQuestStartLayout(mTalkDatas[mTalkIndex]);
 			break;
-		case 4:	// 의뢰아이템 체크
+		case Integers.XML_TYPE_QUEST_END:	// 의뢰아이템 체크
 			loadQuestEndLayout(mTalkDatas[mTalkIndex]);
 			break;
-		case 5:	// 일러스트
+		case Integers.XML_TYPE_ILLUST:	// 일러스트
 			mTalkTextBox.gameObject.SetActive(true);
 			mSpriteIllust.sprite2D = SingletonTemplete<AssetBundleManager>.Instance.getObject(mTalkDatas[mTalkIndex].background, typeof(Sprite)) as Sprite;
 			// The share button appears only on final-ending illustrations whose share reward
@@ -581,13 +581,13 @@ public class Talk : Scene {
 			Singleton<AudioManager>.Instance.Play("e_illust");
 			SingletonTemplete<UserInfoManager>.Instance.setIsOpenIllust(mTalkDatas[mTalkIndex].background, true);
 			break;
-		case 10:	// 시네마, cg
+		case Integers.XML_TYPE_CUT:	// 시네마, cg
 			for(int i=0;i<mCharecters.Length;i++){
 				mCharecters[i].SetActive(false);
 			}
 			loadCutLayout(mTalkDatas[mTalkIndex]);
 			break;
-		case 11:	// 꿈
+		case Integers.XML_TYPE_DREAM_START:	// 꿈
 			mPannelDream.SetActive(true);
 			mPannelDream.GetComponentInChildren<UI2DSprite>().sprite2D = SingletonTemplete<AssetBundleManager>.Instance.getObject(mTalkDatas[mTalkIndex].background, typeof(Sprite)) as Sprite;
 			mPannelDream.GetComponent<UIButton>().enabled = false;
@@ -595,7 +595,7 @@ public class Talk : Scene {
 			// advance mid-fade.
 			AnimationUtil.FadeIn(mPannelDream.gameObject, onDreamStart, 1);
 			break;
-		case 12:	// 꿈 메시지
+		case Integers.XML_TYPE_DREAM_MESSAGE:	// 꿈 메시지
 			mPannelDream.GetComponentInChildren<UI2DSprite>().sprite2D = SingletonTemplete<AssetBundleManager>.Instance.getObject(mTalkDatas[mTalkIndex].background, typeof(Sprite)) as Sprite;
 			// Only one dream message is shown at a time; the previous one is hidden before the
 			// next is created.
@@ -611,13 +611,13 @@ public class Talk : Scene {
 			string message = mTalkDatas[mTalkIndex].message.Replace("@#@", mNickName);
 			mDreamMessage.showMessage(mTalkDatas[mTalkIndex].message_x, mTalkDatas[mTalkIndex].message_y, message);
 			break;
-		case 13:	// 꿈 끝
+		case Integers.XML_TYPE_DREAM_END:	// 꿈 끝
 			// The fade-out runs while the next row loads at once; onDreamEnd hides the panel
 			// afterwards. That row has played its own music and sound, so this one returns.
 			AnimationUtil.FadeOut(mPannelDream.gameObject, onDreamEnd);
 			onNext();
 			return;
-		case 15:
+		case Integers.XML_TYPE_NIGHT_DATE:
 			// A paid offer is passed over, so the night story plays.
 			if(SingletonTemplete<UserInfoManager>.Instance.isBuyNightDate(mTalkObject.heroinIndex, SingletonTemplete<UserInfoManager>.Instance.getHeroinNightProcess(mTalkObject.heroinIndex))) {
 				onNextCallback();
@@ -626,11 +626,11 @@ public class Talk : Scene {
 				nightDateLayout(mTalkDatas[mTalkIndex]);
 			}
 			break;
-		case 20:
+		case Integers.XML_TYPE_ANIMATION_START:
 			mFrontAnimation.gameObject.SetActive(true);
 			onNext();
 			return;
-		case 21:
+		case Integers.XML_TYPE_ANIMATION_END:
 			mFrontAnimation.gameObject.SetActive(false);
 			onNext();
 			return;

@@ -63,7 +63,7 @@ public class Tutorial : Scene
 		// Type 1 shows a talk line. Types 100 to 104 each start a tutorial step that calls onNext
 		// later from its own callback.
 		switch (mTalkDatas [mTalkIndex].type) {
-		case 1:
+		case Integers.XML_TYPE_TALK:
 			loadTalkLayout (mTalkDatas [mTalkIndex]);
 			break;
 
