@@ -28,13 +28,13 @@ public class EndingChoiceLayout : MonoBehaviour {
 
 		// Type 0 shows a lock, 1 counts an ending, 2 counts it and adds particles.
 		switch (SingletonTemplete<UserInfoManager>.Instance.isEndingType (mStartHeroinIndex + index)) {
-		case 0:
+		case UserInfoManager.ENDING_NONE:
             buttonLocks[index].SetActive(true);
 			break;
-		case 1:
+		case UserInfoManager.ENDING_NORMAL:
             endingCount++;
 			break;
-		case 2:
+		case UserInfoManager.ENDING_HAPPY:
             particles[index].SetActive(true);
 			endingCount++;
 			break;

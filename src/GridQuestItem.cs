@@ -20,7 +20,7 @@ public class GridQuestItem : MonoBehaviour
 			// State 1 shows an open quest with its required item; state 2 shows a finished quest
 			// with a story button; other states add no row.
 			switch (UserInfoManager.Instance.getQuestProcess(i)) {
-				case 1:
+				case UserInfoManager.QUEST_ING:
 					GameObject item = Instantiate(mPrefebItem, new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
 					item.transform.parent = transform;
 					item.transform.localScale = new Vector3(1f, 1f, 1.0f);
@@ -44,7 +44,7 @@ public class GridQuestItem : MonoBehaviour
 
 				
 					break;
-				case 2:
+				case UserInfoManager.QUEST_SUCCESS:
 					GameObject item1 = Instantiate(mPrefebItem, new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
 					item1.transform.parent = transform;
 					item1.transform.localScale = new Vector3(1f, 1f, 1.0f);

@@ -738,18 +738,18 @@ public class Talk : Scene {
 		// first time a happy ending is seen.
 		int endingType = SingletonTemplete<UserInfoManager>.Instance.isEndingType(mTalkObject.heroinIndex);
 		switch(endingType){
-		case 1:
+		case UserInfoManager.ENDING_NORMAL:
 			string normalXml = String.Format("xml/ending_normal_girl{0:D}", mTalkObject.heroinIndex + 1);
 			mTalkDatas = (List<TalkData>) XmlParser.Read<TalkData>(normalXml);
-			SingletonTemplete<UserInfoManager>.Instance.addManEnding(mTalkObject.heroinIndex, 1);
+			SingletonTemplete<UserInfoManager>.Instance.addManEnding(mTalkObject.heroinIndex, UserInfoManager.ENDING_NORMAL);
 			break;
-		case 2:
+		case UserInfoManager.ENDING_HAPPY:
 			string happyXml = String.Format("xml/ending_happy_girl{0:D}", mTalkObject.heroinIndex + 1);
 			mTalkDatas = (List<TalkData>) XmlParser.Read<TalkData>(happyXml);
-			if(!SingletonTemplete<UserInfoManager>.Instance.getEnding(mTalkObject.heroinIndex, 2)){
+			if(!SingletonTemplete<UserInfoManager>.Instance.getEnding(mTalkObject.heroinIndex, UserInfoManager.ENDING_HAPPY)){
 				mIsGetStar = true;
 			}
-			SingletonTemplete<UserInfoManager>.Instance.addManEnding(mTalkObject.heroinIndex, 2);
+			SingletonTemplete<UserInfoManager>.Instance.addManEnding(mTalkObject.heroinIndex, UserInfoManager.ENDING_HAPPY);
 			break;
 		}
 		mTalkIndex = 0;
@@ -916,12 +916,12 @@ public class Talk : Scene {
 	}
 
 	public void onQuestJoin(){
-		SingletonTemplete<UserInfoManager>.Instance.setQuestProcess(mTalkObject.questIndex, 1);
+		SingletonTemplete<UserInfoManager>.Instance.setQuestProcess(mTalkObject.questIndex, UserInfoManager.QUEST_ING);
 		onNext();
 	}
 	
 	public void onQuestCancel(){
-		SingletonTemplete<UserInfoManager>.Instance.setQuestProcess(mTalkObject.questIndex, 0);
+		SingletonTemplete<UserInfoManager>.Instance.setQuestProcess(mTalkObject.questIndex, UserInfoManager.QUEST_NONE);
 		List<TalkData> failTalkDatas = XmlParser.Read<TalkData>("xml/quest_fail");
 		mTalkDatas.Clear();
 		mTalkDatas.Add(failTalkDatas[mTalkObject.questIndex/2]);
@@ -936,7 +936,7 @@ public class Talk : Scene {
 		// The quest completes only if at least one of its item was bought; item indices in quests
 		// are 1-based.
 		if(SingletonTemplete<UserInfoManager>.Instance.getQuestItemBuy(quest.itemIndex - 1) > 0){
-			SingletonTemplete<UserInfoManager>.Instance.setQuestProcess(mTalkObject.questIndex, 2);
+			SingletonTemplete<UserInfoManager>.Instance.setQuestProcess(mTalkObject.questIndex, UserInfoManager.QUEST_SUCCESS);
 			SingletonTemplete<UserInfoManager>.Instance.addHeroinLove(mTalkObject.heroinIndex, 10);
 			string storyXml = "xml/" + quest.storyXml;
 			mTalkDatas = XmlParser.Read<TalkData>(storyXml);

@@ -175,7 +175,7 @@ public class Town : Scene
 				int charIndex = questPlay.chIndex - mTownIndex * 3;
 				//퀘스트 시작 조건
 				if (questPlay.startDay == playDay + 1) {
-					if (SingletonTemplete<UserInfoManager>.Instance.getQuestProcess (i) == 0) {
+					if (SingletonTemplete<UserInfoManager>.Instance.getQuestProcess (i) == UserInfoManager.QUEST_NONE) {
 						mTalkObject [charIndex].talkType = Talk.TYPE_QUEST_START;
 						mTalkObject [charIndex].questIndex = i;
 						mQuestIcons [charIndex].gameObject.SetActive (true);
@@ -185,7 +185,7 @@ public class Town : Scene
 					}
 					//퀘스트 완료 조건
 				} else if (questPlay.endDay <= playDay + 1) {
-					if (SingletonTemplete<UserInfoManager>.Instance.getQuestProcess (i) == 1) {
+					if (SingletonTemplete<UserInfoManager>.Instance.getQuestProcess (i) == UserInfoManager.QUEST_ING) {
 						mTalkObject [charIndex].talkType = Talk.TYPE_QUEST_END;
 						mTalkObject [charIndex].questIndex = i;
 						mQuestIcons [charIndex].gameObject.SetActive (true);
@@ -215,7 +215,7 @@ public class Town : Scene
 		for (int i = 0; i < mCompleteIcons.Length; i++) {
 			// The complete icon uses heroinIndex, so this loop must run after mTalkObject is
 			// rebuilt above.
-			if (SingletonTemplete<UserInfoManager>.Instance.getEnding (mTalkObject [i].heroinIndex, 2)) {
+			if (SingletonTemplete<UserInfoManager>.Instance.getEnding (mTalkObject [i].heroinIndex, UserInfoManager.ENDING_HAPPY)) {
 				mCompleteIcons [i].gameObject.SetActive (true);
 			} else {
 				mCompleteIcons [i].gameObject.SetActive (false);
