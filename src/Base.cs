@@ -247,10 +247,10 @@ public class Base : Scene
 
 	public void HandleOnUnityAd()
 	{
-		SingletonTemplete<UserInfoManager>.Instance.addGold(300);
+		SingletonTemplete<UserInfoManager>.Instance.addGold(Integers.GOLD_UNITY_AD);
 		SingletonTemplete<UserInfoManager>.Instance.addUnityAdCount();
 		Base.refresh();
-		string resultMent = string.Format(Strings.MENT_GIVE_GOLD, 300);
+		string resultMent = string.Format(Strings.MENT_GIVE_GOLD, Integers.GOLD_UNITY_AD);
 		Base.instance.popupBoxOk(resultMent);
 	}
 

@@ -156,8 +156,8 @@ public class Dungeon : Scene {
 		
 		if (count <= 0) {
 
-			// Offers a pack of 5 bombs for 2000 gold; these numbers must match buyBoom.
-			string message = string.Format(Strings.MENT_BOOM_BUY, 5, 2000);
+			// Offers the pack that buyBoom sells.
+			string message = string.Format(Strings.MENT_BOOM_BUY, Integers.BOOM_COUNT, Integers.GOLD_BOOM);
 			Base.instance.popupBoxOkCancel(message, new PopupBox.onPopupBoxOK(this.buyBoom));
 
 		} else {
@@ -173,18 +173,18 @@ public class Dungeon : Scene {
 	private void buyBoom() {
 		int gold = SingletonTemplete<UserInfoManager>.Instance.getGold();
 		
-		if (gold >= 2000) {
+		if (gold >= Integers.GOLD_BOOM) {
 
 			IgaworksUnityAOS.IgaworksUnityPluginAOS.Adbrix.retention("Boom");
 
-			// The count is set to 5, not increased; this is only reached from the offer shown at
+			// The count is set to BOOM_COUNT, not increased; this is only reached from the offer shown at
 			// zero bombs.
-			SingletonTemplete<UserInfoManager>.Instance.setBoomCount(5);
-			SingletonTemplete<UserInfoManager>.Instance.minusGold(2000);
+			SingletonTemplete<UserInfoManager>.Instance.setBoomCount(Integers.BOOM_COUNT);
+			SingletonTemplete<UserInfoManager>.Instance.minusGold(Integers.GOLD_BOOM);
 			
 			Base.refresh();
 			
-			mLabelBoomCount.text = 5.ToString();
+			mLabelBoomCount.text = Integers.BOOM_COUNT.ToString();
 		} else {
 			Base.instance.popupBoxOkCancel(Strings.MENT_LOW_GOLD, () => {
 				Base.instance.showOfferWall1();

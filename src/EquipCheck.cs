@@ -37,8 +37,8 @@ public class EquipCheck : Scene {
 		mLabelCha.text			= cha.ToString();
 		// Bars assume an attack range of 0 to 100 and a charm range of 0 to 50; higher values go
 		// past full.
-		mProgressAtk.value		= atk / 100.0f;
-		mProgressCha.value		= cha / 50.0f;
+		mProgressAtk.value		= atk / (float)Integers.MAX_ATK;
+		mProgressCha.value		= cha / (float)Integers.MAX_CHA;
 
 	}
 

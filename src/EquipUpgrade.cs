@@ -30,8 +30,8 @@ public class EquipUpgrade : Layer
 
 		mLabelAtk.text = atk.ToString();
 		mLabelCha.text = cha.ToString();
-		mProgressAtk.value = atk / 100f;
-		mProgressCha.value = cha / 50f;
+		mProgressAtk.value = atk / (float)Integers.MAX_ATK;
+		mProgressCha.value = cha / (float)Integers.MAX_CHA;
 	}
 	
 	private void updateEquipNextItem()

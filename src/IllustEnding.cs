@@ -52,7 +52,7 @@ public class IllustEnding : EventManager {
 		// loads.
 		gameObject.GetComponent<UIButton>().enabled = false;
 
-		yield return StartCoroutine(SingletonTemplete<AssetBundleManager>.Instance.assetBundleRequest("http://assets.example/Dungeon/Android/" + Strings.IMAGES_ILLUST[index], 2));
+		yield return StartCoroutine(SingletonTemplete<AssetBundleManager>.Instance.assetBundleRequest("http://assets.example/Dungeon/Android/" + Strings.IMAGES_ILLUST[index], Integers.ASSETBUNDLE_VERSION));
 
 		// The alpha is set to 0 before showing, so the fade-in starts from transparent and the
 		// back button stays blocked until it ends.
@@ -115,7 +115,7 @@ public class IllustEnding : EventManager {
 				downloadUrl[i] = string.Format("{0}{1}", "http://assets.example/Dungeon/Android/", downloadList[i]);
 			}
 
-			StartCoroutine(SingletonTemplete<AssetBundleManager>.Instance.assetBundleRequestArray(downloadUrl, 2));
+			StartCoroutine(SingletonTemplete<AssetBundleManager>.Instance.assetBundleRequestArray(downloadUrl, Integers.ASSETBUNDLE_VERSION));
 		}
 	}
 

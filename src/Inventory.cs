@@ -93,8 +93,8 @@ public class Inventory : Scene {
 		mLabelAtk.text								= atk.ToString();
 		mLabelCha.text								= cha.ToString();
 
-		mProgressBarAtk.value						= atk / 100.0f;
-		mProgressBarCha.value						= cha / 50.0f;
+		mProgressBarAtk.value						= atk / (float)Integers.MAX_ATK;
+		mProgressBarCha.value						= cha / (float)Integers.MAX_CHA;
 	}
 
 	private void updateEquipItem() {

@@ -24,7 +24,7 @@ public class LoveCheck : Scene {
 		SingletonTemplete<UserInfoManager>.Instance.updateStat();
 		int cha = SingletonTemplete<UserInfoManager>.Instance.getCha();
 		mLabelCha.text	= cha.ToString();
-		mProgressCha.value	= cha / 50.0f;
+		mProgressCha.value	= cha / (float)Integers.MAX_CHA;
 		
 		// Each town has three characters, so the indexes for town t run from 3t to 3t+2.
 		int town	= SingletonTemplete<UserInfoManager>.Instance.getPlayTown();

@@ -20,7 +20,7 @@ public class LoveCheckCh : MonoBehaviour
 		int love = SingletonTemplete<UserInfoManager>.Instance.getHeroinLove(chIndex);
 		
 		mLabelLove.text = love.ToString();
-		mProgressLove.value = love / 100.0f;
+		mProgressLove.value = love / (float)Integers.MAX_LOVE;
 		
 		SingletonTemplete<UserInfoManager>.Instance.updateStat();
 		

@@ -3,7 +3,7 @@ using GARVEVEX;
 
 
 /// <summary>
-/// One character's potion entry at a fixed price of 3000 gold.
+/// One character's potion entry at the fixed price GOLD_POTION.
 /// </summary>
 public class PotionChLayout : MonoBehaviour
 {
@@ -19,7 +19,7 @@ public class PotionChLayout : MonoBehaviour
 		mChIndex = index;
 		// Sprite names are 1-based: index 0 uses btn_p8_c1.
 		mSpriteCh.spriteName = string.Format("btn_p8_c{0}", index+1);
-		mLabelGold.text = 3000.ToString();
+		mLabelGold.text = Integers.GOLD_POTION.ToString();
 
 		bool isBuy = UserInfoManager.Instance.isBuyPotion(index);
 		if (isBuy) {
@@ -35,8 +35,8 @@ public class PotionChLayout : MonoBehaviour
 	{
 		int gold = UserInfoManager.Instance.getGold();
 		// Gold is checked before it is taken, so the balance never goes below zero here.
-		if (gold >= 3000) {
-			UserInfoManager.Instance.minusGold(3000);
+		if (gold >= Integers.GOLD_POTION) {
+			UserInfoManager.Instance.minusGold(Integers.GOLD_POTION);
 			UserInfoManager.Instance.setBuyPotion(mChIndex, true);
 			// Refresh runs before the parent is told so bound gold labels show the new balance.
 			Base.refresh();

@@ -35,8 +35,8 @@ public class QuestItemLayout : MonoBehaviour
 			resourceUrl[i] = string.Format("{0}{1}","http://cdn.example/Dungeon/Android/",temp[i]);
 		}
 		
-		// Every bundle uses cache version 2; bundles already in the pool are skipped.
-		StartCoroutine(AssetBundleManager.Instance.assetBundleRequestArray(resourceUrl, 2));
+		// Every bundle uses the same cache version; bundles already in the pool are skipped.
+		StartCoroutine(AssetBundleManager.Instance.assetBundleRequestArray(resourceUrl, Integers.ASSETBUNDLE_VERSION));
 	}
 
 	/// <summary>

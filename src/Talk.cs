@@ -128,7 +128,7 @@ public class Talk : Scene {
 			int nightProcess = SingletonTemplete<UserInfoManager>.Instance.getHeroinNightProcess(mTalkObject.heroinIndex);
 			// Night stories run 1-7; from progress 7 on, a single return row is shown instead.
 			// Returned XML lists are indexed by heroinIndex, so they need one row per heroine.
-			if(nightProcess < 7){
+			if(nightProcess < Integers.MAX_HEROIN_NIGHT){
 				string nightXml = "xml/" + string.Format(Strings.FORMAT_HEROIN_XML_NIGHT, mTalkObject.heroinIndex+1, (nightProcess+1));
 				mTalkDatas = (List<TalkData>) XmlParser.Read<TalkData>(nightXml);
 			} else {
@@ -198,7 +198,7 @@ public class Talk : Scene {
 				switch(day) {
 				case 4:
 					// On day 4, attack below 100 sends the player to EquipCheck rather than back.
-					if(SingletonTemplete<UserInfoManager>.Instance.getAtk() < 100){
+					if(SingletonTemplete<UserInfoManager>.Instance.getAtk() < Integers.MAX_ATK){
 						SceneManager.Instance.replaceScene("EquipCheck", null);
 						break;
 					}
@@ -239,12 +239,12 @@ public class Talk : Scene {
 		// love. Any other value only advances the play process.
 		int time = Integers.TOWN_PROCESS[process];
 		switch(time){
-		case 0:
+		case Integers.DAY:
 			SingletonTemplete<UserInfoManager>.Instance.addHeroinDayProcess(mTalkObject.heroinIndex);
 			break;
-		case 1:
+		case Integers.NIGHT:
 			SingletonTemplete<UserInfoManager>.Instance.addHeroinNightProcess(mTalkObject.heroinIndex);
-			SingletonTemplete<UserInfoManager>.Instance.addHeroinLove(mTalkObject.heroinIndex, 5);
+			SingletonTemplete<UserInfoManager>.Instance.addHeroinLove(mTalkObject.heroinIndex, Integers.HEROIN_NIGHT_LOVE);
 			break;
 		}
 		SingletonTemplete<UserInfoManager>.Instance.addPlayProcess();
@@ -381,9 +381,8 @@ public class Talk : Scene {
 				TweenPosition leftPosition = TweenPosition.Begin(mCharecters[POSITION_LEFT], duration, new Vector3(-400f, 110f, 0));
 			}
 
-			// Left focus compares with 0 (POSITION_LEFT); the centre character never changes focus
-			// here.
-			if(data.ch_focus == 0) {
+			// The centre character never changes focus here.
+			if(data.ch_focus == POSITION_LEFT) {
 				animationToFront(POSITION_LEFT);
 			} else {
 				animationToBack(POSITION_LEFT);
@@ -757,7 +756,7 @@ public class Talk : Scene {
 		IgaworksUnityPluginAOS.Adbrix.firstTimeExperience(String.Format("Town{0:D} Clear", mTownIndex + 1));
 		// Clearing town index 2, the last one, resets to town 0; earlier towns move to the next
 		// and mark first clear only if the next town wasn't open yet.
-		if(mTownIndex + 1 >= 3){
+		if(mTownIndex + 1 >= Integers.TOWN_MAX){
 			SingletonTemplete<UserInfoManager>.Instance.initTown(0);
 		} else {
 			if(!SingletonTemplete<UserInfoManager>.Instance.getIsOpenTown(mTownIndex + 1)){
@@ -779,7 +778,7 @@ public class Talk : Scene {
 		mTalkIndex = 0;
 		
 		IgaworksUnityPluginAOS.Adbrix.firstTimeExperience(String.Format("Town{0:D} Clear", mTownIndex + 1));
-		if(mTownIndex + 1 >= 3){
+		if(mTownIndex + 1 >= Integers.TOWN_MAX){
 			SingletonTemplete<UserInfoManager>.Instance.initTown(0);
 		} else {
 			if(!SingletonTemplete<UserInfoManager>.Instance.getIsOpenTown(mTownIndex + 1)){
@@ -937,7 +936,7 @@ public class Talk : Scene {
 		// are 1-based.
 		if(SingletonTemplete<UserInfoManager>.Instance.getQuestItemBuy(quest.itemIndex - 1) > 0){
 			SingletonTemplete<UserInfoManager>.Instance.setQuestProcess(mTalkObject.questIndex, UserInfoManager.QUEST_SUCCESS);
-			SingletonTemplete<UserInfoManager>.Instance.addHeroinLove(mTalkObject.heroinIndex, 10);
+			SingletonTemplete<UserInfoManager>.Instance.addHeroinLove(mTalkObject.heroinIndex, Integers.HEROIN_QUEST_LOVE);
 			string storyXml = "xml/" + quest.storyXml;
 			mTalkDatas = XmlParser.Read<TalkData>(storyXml);
 			loadTalkData();
@@ -978,7 +977,7 @@ public class Talk : Scene {
 		mBtnKas.gameObject.SetActive(false);
 		SingletonTemplete<UserInfoManager>.Instance.setEndingKas(mTalkObject.heroinIndex, true);
 		SingletonTemplete<UserInfoManager>.Instance.setGoldEventInfo(mTalkObject.heroinIndex, true);
-		SingletonTemplete<UserInfoManager>.Instance.addGold(300);
+		SingletonTemplete<UserInfoManager>.Instance.addGold(Integers.GOLD_KAS);
 		Base.refresh();
 	}
 	

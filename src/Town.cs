@@ -48,7 +48,7 @@ public class Town : Scene
 			realUrlArray [i] = string.Format ("{0}{1}", "https://assets.example/Dungeon/Android/", urlArray [i]);
 		}
 		// The URLs are built by prefixing each DOWNLOAD_LIST entry with the base path.
-		StartCoroutine (SingletonTemplete<AssetBundleManager>.Instance.assetBundleRequestArray (realUrlArray, 2));
+		StartCoroutine (SingletonTemplete<AssetBundleManager>.Instance.assetBundleRequestArray (realUrlArray, Integers.ASSETBUNDLE_VERSION));
 
 		//후기유도
 		reviewCheck ();
@@ -146,14 +146,14 @@ public class Town : Scene
 		}
 
 		// From displayed day 16 the dungeon button shows its open sprite.
-		if (SingletonTemplete<UserInfoManager>.Instance.getPlayDay () + 1 > 15) {
+		if (SingletonTemplete<UserInfoManager>.Instance.getPlayDay () + 1 > Integers.DAY_MAX) {
 			mButtons [0].normalSprite = "btn_map_dungeon_open";
 		}
 
 		mBackground.sprite2D = Resources.Load<Sprite> (Strings.IMAGES_TOWN_BACKGROUND [mTownIndex]);
 
 		//아침
-		if (dayNight == 0) {
+		if (dayNight == Integers.DAY) {
 			mSpriteNight.SetActive (false);
 
 			// Index 0 is the dungeon button and is skipped here, so its sprite is only changed by
@@ -197,7 +197,7 @@ public class Town : Scene
 			}
 
 			//밤
-		} else if (dayNight == 1) {
+		} else if (dayNight == Integers.NIGHT) {
 			mSpriteNight.SetActive (true);
 
 			for (int i = 1; i < mButtons.Length; i++) {
@@ -252,7 +252,7 @@ public class Town : Scene
 		case 1:
 		case 2:
 			// After day 15 talking is closed and only the dungeon can be entered.
-			if (SingletonTemplete<UserInfoManager>.Instance.getPlayDay () + 1 > 15) {
+			if (SingletonTemplete<UserInfoManager>.Instance.getPlayDay () + 1 > Integers.DAY_MAX) {
 				Base.instance.heroMentLayout.show (Strings.MENT_CANT_JOIN_TALK);
 				return;
 			}
@@ -265,7 +265,7 @@ public class Town : Scene
 			}
 			break;
 		case 3:
-			if (SingletonTemplete<UserInfoManager>.Instance.getPlayDay () + 1 > 15) {
+			if (SingletonTemplete<UserInfoManager>.Instance.getPlayDay () + 1 > Integers.DAY_MAX) {
 				if (SingletonTemplete<UserInfoManager>.Instance.getTownClear (mTownIndex)) {
 					Base.instance.popupBoxOkCancel (Strings.MENT_JOIN_DUNGEON2, new PopupBox.onPopupBoxOK (onEnding), new PopupBox.onPopupBoxCancel (joinDungeon));
 				} else {
@@ -291,7 +291,7 @@ public class Town : Scene
 
 	public void onTurnOffOk ()
 	{
-		if (SingletonTemplete<UserInfoManager>.Instance.getPlayDay () + 1 > 15) {
+		if (SingletonTemplete<UserInfoManager>.Instance.getPlayDay () + 1 > Integers.DAY_MAX) {
 			Base.instance.heroMentLayout.show (Strings.MENT_CANT_JOIN_TALK);
 			return;
 		}

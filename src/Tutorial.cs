@@ -87,7 +87,7 @@ public class Tutorial : Scene
 			break;
 
 		case 103:
-			mItemInfo = SingletonTemplete<ItemManager>.Instance.getNextEquipItem (1);
+			mItemInfo = SingletonTemplete<ItemManager>.Instance.getNextEquipItem ((int)ItemManager.EQUIP_ITEM_CATEGORY.EQUIP_ARMOR);
 			string message = string.Format (Strings.MENT_GIVE_GOLD, mItemInfo.price);
 			// The gold is only displayed with the item price added, and nothing is saved here. The
 			// bought item later reads the real gold.
@@ -167,13 +167,13 @@ public class Tutorial : Scene
 		mBtnArmor.enabled = false;
 
 		mLabelGold.text = SingletonTemplete<UserInfoManager>.Instance.getGold ().ToString ();
-		ItemEquip item = SingletonTemplete<ItemManager>.Instance.getNextEquipItem (1);
+		ItemEquip item = SingletonTemplete<ItemManager>.Instance.getNextEquipItem ((int)ItemManager.EQUIP_ITEM_CATEGORY.EQUIP_ARMOR);
 		AudioManager.Instance.Play ("e_upgrade");
 		// Only the first item is purchased in the tutorial, and the tutorial-complete flag is
 		// saved here, before the final talk lines.
 		IgaworksUnityPluginAOS.Adbrix.retention ("Inventory", item.name);
-		int index = SingletonTemplete<UserInfoManager>.Instance.getEquipItem (1);
-		SingletonTemplete<UserInfoManager>.Instance.setEquipItem (1, index + 1);
+		int index = SingletonTemplete<UserInfoManager>.Instance.getEquipItem ((int)ItemManager.EQUIP_ITEM_CATEGORY.EQUIP_ARMOR);
+		SingletonTemplete<UserInfoManager>.Instance.setEquipItem ((int)ItemManager.EQUIP_ITEM_CATEGORY.EQUIP_ARMOR, index + 1);
 		SingletonTemplete<UserInfoManager>.Instance.setTutorial (true);
 
 		updateHeroinStat ();
@@ -212,8 +212,8 @@ public class Tutorial : Scene
 		mLabelAtk.text = atk.ToString ();
 		mLabelCha.text = cha.ToString ();
 		// Bars are scaled against 100 attack and 50 charm. Higher stats only fill the bar.
-		mProgressBarAtk.value = atk / 100f;
-		mProgressBarCha.value = cha / 50f;
+		mProgressBarAtk.value = atk / (float)Integers.MAX_ATK;
+		mProgressBarCha.value = cha / (float)Integers.MAX_CHA;
 	}
 
 	void updateEquipItem ()

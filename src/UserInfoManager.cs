@@ -208,7 +208,7 @@ public class UserInfoManager : SingletonTemplete<UserInfoManager> {
 	public void updateStat() {
 		int atk = DEFAULT_ATK;
 		int cha = DEFAULT_CHA;
-		for (int category = 0; category < 6; category++) {
+		for (int category = 0; category < (int)ItemManager.EQUIP_ITEM_CATEGORY.EQUIP_MAX; category++) {
 			ItemEquip ie = ItemManager.Instance.getEquipItem(category);
 			if (ie != null) {
 				atk += ie.atk;

@@ -81,7 +81,7 @@ public class WorldMap : Scene
 	{
 		// Only the first pending town-clear message is shown and consumed per visit, so the rest
 		// appear on later visits.
-		for (int i = 0; i < 3; i++) {
+		for (int i = 0; i < Integers.TOWN_MAX; i++) {
 			if (SingletonTemplete<UserInfoManager>.Instance.getFirstTownClear (i)) {
 				SingletonTemplete<UserInfoManager>.Instance.setFirstTownClear (i, false);
 				Base.instance.heroMentLayout.showXml ("town_clear" + (i + 1));
@@ -127,7 +127,7 @@ public class WorldMap : Scene
 					for (int i = 0; i < urlArray.Length; i++) {
 						realUrlArray [i] = string.Format ("{0}{1}", "https://assets.example/Dungeon/Android/", urlArray [i]);
 					}
-					StartCoroutine (SingletonTemplete<AssetBundleManager>.Instance.assetBundleRequestArray (realUrlArray, 2));
+					StartCoroutine (SingletonTemplete<AssetBundleManager>.Instance.assetBundleRequestArray (realUrlArray, Integers.ASSETBUNDLE_VERSION));
 				} else {
 					SceneManager.Instance.pushScene ("Town");
 				}
