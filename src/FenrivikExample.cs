@@ -270,15 +270,13 @@ public class FenrivikExample : MonoBehaviour {
 		if (GUILayout.Button("Offerwall_FreeCharge1", GUILayout.Height(60)))
 		{
 			IsRequestTnk = true;
-			string campaignIndex = "무료충전소";
-            FenrivikPlugin.callFreeCharge1(campaignIndex);
+            FenrivikPlugin.callFreeCharge1("무료충전소");
 		}
 
         if (GUILayout.Button("Offerwall_FreeCharge2", GUILayout.Height(60)))
         {
             IsRequestAdPopcorn = true;
-            string campaignIndex = "무료충전소";
-            FenrivikPlugin.callFreeCharge2(campaignIndex);
+            FenrivikPlugin.callFreeCharge2("무료충전소");
         }
 
         if (GUILayout.Button("toast", GUILayout.Height(60)))

@@ -20,11 +20,9 @@ public class Shop : Scene
 
 	public ShopBuy mPopupShopBuy;
 
-	private static PopupBox.onPopupBoxOK np;
-
 	private void Start()
 	{
-		base.GetComponentInChildren<TopBar>().setTitle(Strings.TITLE_SHOP);
+		GetComponentInChildren<TopBar>().setTitle(Strings.TITLE_SHOP);
 		int playDay = SingletonTemplete<UserInfoManager>.Instance.getPlayDay();
 		int playProcess = SingletonTemplete<UserInfoManager>.Instance.getPlayProcess();
 		// The play process is mapped through TOWN_PROCESS to pick the DAY_NIGHT label.
@@ -37,8 +35,7 @@ public class Shop : Scene
 	{
 		this.mLayoutBox1.SetActive(false);
 		this.mLayoutBox2.SetActive(true);
-		int num = UnityEngine.Random.Range(0, Strings.MENT_SHOP.Length);
-		this.mLabelTalk.text = Strings.MENT_SHOP[num];
+		this.mLabelTalk.text = Strings.MENT_SHOP[UnityEngine.Random.Range(0, Strings.MENT_SHOP.Length)];
 	}
 
 	public void onTrade()

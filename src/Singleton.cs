@@ -17,7 +17,7 @@ public abstract class Singleton<T> : MonoBehaviour  where T : MonoBehaviour {
                     string instanceName = typeof(T).ToString();
                     // An existing GameObject with the type's name is reused so that a second
                     // object with the same name is not created.
-                    GameObject instanceGO = GameObject.Find(instanceName) as GameObject;
+                    GameObject instanceGO = GameObject.Find(instanceName);
                     if (instanceGO == null)
                     {
                         instanceGO = new GameObject();

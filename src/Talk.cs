@@ -118,7 +118,7 @@ public class Talk : Scene {
 				string dayXml = "xml/" + string.Format(Strings.FORMAT_HEROIN_XML_DAY, mTalkObject.heroinIndex+1, dayProcess+1);
 				mTalkDatas = XmlParser.Read<TalkData>(dayXml);
 			} else {
-				List<TalkData> returnTalkDatas = (List<TalkData>) XmlParser.Read<TalkData>("xml/heroin_day_return");
+				List<TalkData> returnTalkDatas = XmlParser.Read<TalkData>("xml/heroin_day_return");
 				mTalkDatas = new List<TalkData>();
 				mTalkDatas.Add(returnTalkDatas[mTalkObject.heroinIndex]);
 				mIsNext = true;
@@ -130,9 +130,9 @@ public class Talk : Scene {
 			// Returned XML lists are indexed by heroinIndex, so they need one row per heroine.
 			if(nightProcess < Integers.MAX_HEROIN_NIGHT){
 				string nightXml = "xml/" + string.Format(Strings.FORMAT_HEROIN_XML_NIGHT, mTalkObject.heroinIndex+1, (nightProcess+1));
-				mTalkDatas = (List<TalkData>) XmlParser.Read<TalkData>(nightXml);
+				mTalkDatas = XmlParser.Read<TalkData>(nightXml);
 			} else {
-				List<TalkData> returnTalkDatas = (List<TalkData>) XmlParser.Read<TalkData>("xml/heroin_night_return");
+				List<TalkData> returnTalkDatas = XmlParser.Read<TalkData>("xml/heroin_night_return");
 				mTalkDatas = new List<TalkData>();
 				mTalkDatas.Add(returnTalkDatas[mTalkObject.heroinIndex]);
 				mIsNext = true;
@@ -161,7 +161,7 @@ public class Talk : Scene {
 			mLabelDayBg.SetActive(false);
 			// {0:D} on town index 0 gives "xml/stage1_ending_select".
 			string fileName = String.Format("xml/stage{0:D}_ending_select", mTownIndex+1);
-			mTalkDatas = (List<TalkData>) XmlParser.Read<TalkData>(fileName);
+			mTalkDatas = XmlParser.Read<TalkData>(fileName);
 			mIsNext = true;
 			mEndingStep = STEP_ENDING_INTRO;
 			break;
@@ -497,9 +497,9 @@ public class Talk : Scene {
 		mSpriteCut.sprite2D = SingletonTemplete<AssetBundleManager>.Instance.getObject(mTalkDatas[mTalkIndex].background, typeof(Sprite)) as Sprite;
 		
 		if(data.name != null) {
-			mTalkTextBox.labelName.text = data.name.Replace("@#@", mNickName);;
+			mTalkTextBox.labelName.text = data.name.Replace("@#@", mNickName);
 		} else {
-			mTalkTextBox.labelName.text = string.Empty;;
+			mTalkTextBox.labelName.text = string.Empty;
 		}
 		if(data.message != null){
 			mTalkTextBox.labelText.text = data.message.Replace("@#@", mNickName);
@@ -669,7 +669,7 @@ public class Talk : Scene {
 			SingletonTemplete<UserInfoManager>.Instance.setIsBuyNightDate(mTalkObject.heroinIndex, process, true);
 			IgaworksUnityPluginAOS.Adbrix.retention(Strings.HEROIN_NAMES[mTalkObject.heroinIndex], (process+1) +"");
 			string nightXml = "xml/" + string.Format(Strings.FORMAT_HEROIN_XML_NIGHT, mTalkObject.heroinIndex+1, (process+1));
-			mTalkDatas = (List<TalkData>) XmlParser.Read<TalkData>(nightXml);
+			mTalkDatas = XmlParser.Read<TalkData>(nightXml);
 			mTalkIndex = 0;
 			loadTalkData();
 		} else {
@@ -739,12 +739,12 @@ public class Talk : Scene {
 		switch(endingType){
 		case UserInfoManager.ENDING_NORMAL:
 			string normalXml = String.Format("xml/ending_normal_girl{0:D}", mTalkObject.heroinIndex + 1);
-			mTalkDatas = (List<TalkData>) XmlParser.Read<TalkData>(normalXml);
+			mTalkDatas = XmlParser.Read<TalkData>(normalXml);
 			SingletonTemplete<UserInfoManager>.Instance.addManEnding(mTalkObject.heroinIndex, UserInfoManager.ENDING_NORMAL);
 			break;
 		case UserInfoManager.ENDING_HAPPY:
 			string happyXml = String.Format("xml/ending_happy_girl{0:D}", mTalkObject.heroinIndex + 1);
-			mTalkDatas = (List<TalkData>) XmlParser.Read<TalkData>(happyXml);
+			mTalkDatas = XmlParser.Read<TalkData>(happyXml);
 			if(!SingletonTemplete<UserInfoManager>.Instance.getEnding(mTalkObject.heroinIndex, UserInfoManager.ENDING_HAPPY)){
 				mIsGetStar = true;
 			}
@@ -773,7 +773,7 @@ public class Talk : Scene {
 		mLayoutEndingChoice.gameObject.SetActive(false);
 		
 		string failXml = String.Format("xml/stage{0:D}_ending_fail", mTownIndex + 1);
-		mTalkDatas = (List<TalkData>) XmlParser.Read<TalkData>(failXml);
+		mTalkDatas = XmlParser.Read<TalkData>(failXml);
 		
 		mTalkIndex = 0;
 		
@@ -900,7 +900,7 @@ public class Talk : Scene {
 			SingletonTemplete<UserInfoManager>.Instance.setIsOpenEnding(3, true);
 			endingName = "xml/ending_final4";
 		}
-		mTalkDatas = (List<TalkData>) XmlParser.Read<TalkData>(endingName);
+		mTalkDatas = XmlParser.Read<TalkData>(endingName);
 		
 		mTalkIndex = 0;
 		
