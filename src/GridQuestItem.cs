@@ -25,21 +25,21 @@ public class GridQuestItem : MonoBehaviour
 					item.transform.parent = transform;
 					item.transform.localScale = new Vector3(1f, 1f, 1.0f);
 				
-					QuestItemLayout substituteQuestItemLayout = item.GetComponent<QuestItemLayout>();
-					Quest substituteQuest = QuestManager.Instance.questsForList[i] as Quest;
+					QuestItemLayout questItemLayout = item.GetComponent<QuestItemLayout>();
+					Quest quest = QuestManager.Instance.questsForList[i] as Quest;
 					// itemIndex is 1-based, so itemIndex 3 reads questInfos[2]; zero would throw.
-					QuestItem substituteQuestItem = ItemManager.Instance.questInfos[substituteQuest.itemIndex-1] as QuestItem;
-					substituteQuestItemLayout.mLabelTitle.text = substituteQuest.title;
-					substituteQuestItemLayout.mLabelQuest.text = substituteQuest.text;
-					substituteQuestItemLayout.mSpriteCh.spriteName = Strings.IMAGES_QUEST_LIST_BG[substituteQuest.chIndex];
-					substituteQuestItemLayout.mSpriteCh.MakePixelPerfect();
-					substituteQuestItemLayout.mSpriteIcon.spriteName = substituteQuestItem.icon;
+					QuestItem questItem = ItemManager.Instance.questInfos[quest.itemIndex-1] as QuestItem;
+					questItemLayout.mLabelTitle.text = quest.title;
+					questItemLayout.mLabelQuest.text = quest.text;
+					questItemLayout.mSpriteCh.spriteName = Strings.IMAGES_QUEST_LIST_BG[quest.chIndex];
+					questItemLayout.mSpriteCh.MakePixelPerfect();
+					questItemLayout.mSpriteIcon.spriteName = questItem.icon;
 
-					int substituteQuestItemBuy = UserInfoManager.Instance.getQuestItemBuy(substituteQuest.itemIndex-1);
+					int questItemBuy = UserInfoManager.Instance.getQuestItemBuy(quest.itemIndex-1);
 					// Shows e.g. "1/1" once bought, "0/1" before.
-					substituteQuestItemLayout.mLabelCount.text = string.Format("{0:D}/1", substituteQuestItemBuy);
-					if (substituteQuestItemBuy > 0) {
-						substituteQuestItemLayout.mSpriteCheck.gameObject.SetActive(true);
+					questItemLayout.mLabelCount.text = string.Format("{0:D}/1", questItemBuy);
+					if (questItemBuy > 0) {
+						questItemLayout.mSpriteCheck.gameObject.SetActive(true);
 					}
 
 				
@@ -49,21 +49,21 @@ public class GridQuestItem : MonoBehaviour
 					item1.transform.parent = transform;
 					item1.transform.localScale = new Vector3(1f, 1f, 1.0f);
 					
-					QuestItemLayout substituteQuestItemLayout1 = item1.GetComponent<QuestItemLayout>();
+					QuestItemLayout questItemLayout1 = item1.GetComponent<QuestItemLayout>();
 					// Only finished quests get mIndex set; QuestItemLayout uses it to pick the
 					// download list.
-					substituteQuestItemLayout1.mIndex = i;
-					Quest substituteQuest1 = QuestManager.Instance.questsForList[i] as Quest;
-					substituteQuestItemLayout1.mLabelTitle.text = substituteQuest1.title;
-					substituteQuestItemLayout1.mLabelQuest.text = substituteQuest1.text;
-					substituteQuestItemLayout1.mSpriteCh.spriteName = Strings.IMAGES_QUEST_LIST_BG[substituteQuest1.chIndex];
-					substituteQuestItemLayout1.mSpriteCh.MakePixelPerfect();
+					questItemLayout1.mIndex = i;
+					Quest quest1 = QuestManager.Instance.questsForList[i] as Quest;
+					questItemLayout1.mLabelTitle.text = quest1.title;
+					questItemLayout1.mLabelQuest.text = quest1.text;
+					questItemLayout1.mSpriteCh.spriteName = Strings.IMAGES_QUEST_LIST_BG[quest1.chIndex];
+					questItemLayout1.mSpriteCh.MakePixelPerfect();
 					// The item icon backing is hidden because a finished quest no longer needs its
 					// item.
-					substituteQuestItemLayout1.mSpriteIconBg.gameObject.SetActive(false);
-					substituteQuestItemLayout1.mSpriteQuestOK.gameObject.SetActive(true);
-					substituteQuestItemLayout1.mBtnStory.gameObject.SetActive(true);
-					substituteQuestItemLayout1.storyFileName = substituteQuest1.storyXml;
+					questItemLayout1.mSpriteIconBg.gameObject.SetActive(false);
+					questItemLayout1.mSpriteQuestOK.gameObject.SetActive(true);
+					questItemLayout1.mBtnStory.gameObject.SetActive(true);
+					questItemLayout1.storyFileName = quest1.storyXml;
 					break;
 				default:
 					break;

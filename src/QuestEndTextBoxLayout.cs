@@ -29,10 +29,10 @@ public class QuestEndTextBoxLayout : MonoBehaviour
 	/// </summary>
 	private void OnEnable()
 	{
-		Quest substituteQuest = QuestManager.Instance.questsForList[questIndex] as Quest;
+		Quest quest = QuestManager.Instance.questsForList[questIndex] as Quest;
 		
 		// itemIndex is 1-based, so itemIndex 1 checks purchase slot 0.
-		if (UserInfoManager.Instance.getQuestItemBuy(substituteQuest.itemIndex-1) > 0) {
+		if (UserInfoManager.Instance.getQuestItemBuy(quest.itemIndex-1) > 0) {
 			mQuestFail.SetActive(false);
 			mQuestSuccess.SetActive(true);
 		} else {

@@ -28,11 +28,11 @@ public class QuestItemLayout : MonoBehaviour
 		AssetBundleManager.Instance.downloadComplete = onDownLoadComplete;
 		AssetBundleManager.Instance.downloadFailed = null;
 		// Six quests share one download list: mIndex 7 uses list 1.
-		string[] temp = Strings.DOWNLOAD_LIST(mIndex/6);
-		string[] resourceUrl = new string[temp.Length];
+		string[] downloadList = Strings.DOWNLOAD_LIST(mIndex/6);
+		string[] resourceUrl = new string[downloadList.Length];
 		
-		for (int i = 0; i < temp.Length; i++) {
-			resourceUrl[i] = string.Format("{0}{1}","http://cdn.example/Dungeon/Android/",temp[i]);
+		for (int i = 0; i < downloadList.Length; i++) {
+			resourceUrl[i] = string.Format("{0}{1}","http://cdn.example/Dungeon/Android/",downloadList[i]);
 		}
 		
 		// Every bundle uses the same cache version; bundles already in the pool are skipped.

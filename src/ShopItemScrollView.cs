@@ -83,11 +83,11 @@ public class ShopItemScrollView : MonoBehaviour
 		GameObject o = mObjects[index] as GameObject;
 
 		// Reads the old row before the new one is added, as both would match afterwards.
-		ShopItemLayout shopItemLayout_ = o.GetComponentInChildren<ShopItemLayout>();
+		ShopItemLayout oldShopItemLayout = o.GetComponentInChildren<ShopItemLayout>();
 		GameObject item_2 = Instantiate(mPrefebItem2, new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
 		item_2.transform.parent = o.transform;
-		item_2.transform.localPosition = shopItemLayout_.gameObject.transform.localPosition;
-		item_2.transform.localScale = shopItemLayout_.gameObject.transform.localScale;
+		item_2.transform.localPosition = oldShopItemLayout.gameObject.transform.localPosition;
+		item_2.transform.localScale = oldShopItemLayout.gameObject.transform.localScale;
 		item_2.name = index.ToString();
 		ArrayList items = ItemManager.Instance.questInfos;
 		Item questItem = items[index] as Item;
@@ -97,6 +97,6 @@ public class ShopItemScrollView : MonoBehaviour
 		shopItemLayout_2.spriteIcon.spriteName = questItem.icon;
 		
 		// Destroy runs at frame end, so both rows exist briefly.
-		Destroy(shopItemLayout_.gameObject);
+		Destroy(oldShopItemLayout.gameObject);
 	}
 }

@@ -941,8 +941,8 @@ public class Talk : Scene {
 			mTalkDatas = XmlParser.Read<TalkData>(storyXml);
 			loadTalkData();
 		} else {
-			string fields = string.Format(Strings.MENT_QUEST_ITEM_NOT_HAVE, item.name);
-			Base.instance.popupBoxOk(fields);
+			string message = string.Format(Strings.MENT_QUEST_ITEM_NOT_HAVE, item.name);
+			Base.instance.popupBoxOk(message);
 		}
 	}
 	

@@ -223,9 +223,9 @@ public class Town : Scene
 		}
 	}
 
-	int getHeroinIndex (int buildIndex)
+	int getHeroinIndex (int slotIndex)
 	{
-		return mTownIndex * 3 + buildIndex;
+		return mTownIndex * 3 + slotIndex;
 	}
 
 	/// <summary>
