@@ -323,7 +323,7 @@ public class Base : Scene
 
 	public void showOfferWall4()
 	{
-		if(SingletonTemplete<UserInfoManager>.Instance.getUnityAdCount() >= 10)
+		if(SingletonTemplete<UserInfoManager>.Instance.getUnityAdCount() >= Integers.AD_TOUCH)
 		{
 			popupBoxOk(Strings.MENT_UNITY_AD);
 			return;
